@@ -17,6 +17,14 @@ namespace GarleTra
         public string BCVoltFloor { get; set; }
         public string BCplug { get; set; }
     }
+    public class SysInfo
+    {
+        public string minertype { get; set; }
+        public string nettype { get; set; }
+        public string macaddr { get; set; }
+        public string BCauto_tuning { get; set; }
+        public string BCmining { get; set; }
+    }
     public class Pool
     {
         public string url { get; set; }

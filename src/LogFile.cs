@@ -15,7 +15,7 @@ namespace GarleTra
         // 初始化Debug文件：新建日志文件夹，记录程序版本号
         public LogFile()
         {
-            logpath = Directory.GetCurrentDirectory() + "\\debug\\";
+            logpath = Path.Combine(Directory.GetCurrentDirectory(), "debug") + Path.DirectorySeparatorChar;
 
             logname = "appLog-" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".log";
 

@@ -827,6 +827,11 @@ namespace GarleTra
             return "Basic " + Convert.ToBase64String(new System.Text.ASCIIEncoding().GetBytes(credential));
         }
 
+        public static string GET(string url)
+        {
+            return GET(url, null);
+        }
+
         public static string GET(string url, Dictionary<string, string> param)
         {
             return GET(url, param,custconf.scantimeout*1000, custconf.webuser, custconf.webpwd);

@@ -4,19 +4,24 @@ namespace GarleTra
 {
     public class cgmapi_pools
     {
-        public status[] STATUS { get; set; }
+        public Simba_summary_STATUS[] STATUS { get; set; }
         public pool[] POOLS { get; set; }
         public int id { get; set; }
     }
+    public class pool
+    {
+        public string URL { get; set; }
+        public string User { get; set; }
+    }
     public class cgmapi_summary
     {
-        public STATUS_summary[] STATUS { get; set; }
-        public SUMMARY[] SUMMARY { get; set; }
+        public Simba_summary_STATUS[] STATUS { get; set; }
+        public Simba_cgmapi_SUMMARY[] SUMMARY { get; set; }
         public int id { get; set; }
     }
     public class cgmapi_stats
     {
-        public STATUS_stats[] STATUS { get; set; }
+        public Simba_summary_STATUS[] STATUS { get; set; }
         public STAT[] STATS { get; set; }
         public int id { get; set; }
     }

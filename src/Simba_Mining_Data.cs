@@ -54,7 +54,7 @@ namespace GarleTra
 
     public class SimbaAPI_Status
     {
-        public SimbaAPI_STATUS[] STATUS { get; set; }
+        public Simba_summary_STATUS[] STATUS { get; set; }
         public SimbaAPI_STAT[] STATS { get; set; }
         public int id { get; set; }
     }
@@ -86,7 +86,7 @@ namespace GarleTra
 
     public class Simba_cgmapi_stats
     {
-        public simba_STATUS[] STATUS { get; set; }
+        public Simba_summary_STATUS[] STATUS { get; set; }
         public simba_STAT[] STATS { get; set; }
         public int id { get; set; }
     }

@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace GarleTra
+{
+    // 主界面：IP段、扫描矿机、矿机列表及矿机控制
+    public partial class Form_main : Form
+    {
+        private CustConf custconf;
+        private ShareData shdata;
+        private LogFile debugfile;
+        private MinerDetector mdetector;
+        private MinerControl mctrl;
+        private ComServer comserver;
+        private IPRange iprange;
+
+        private Dictionary<string, MinerProperty> minerlist = new Dictionary<string, MinerProperty>();
+        private List<int> columnshown = new List<int>();
+
+        private bool scanning = false;
+        private int scancnt;
+        private int scanfoundcnt;
+        private int scantotal;
+
+        public Form_main(CustConf cf, ShareData sd, LogFile df, MinerDetector md, MinerControl mc, ComServer cs)
+        {
+            InitializeComponent();
+
+            custconf = cf;
+            shdata = sd;
+            debugfile = df;
+            mdetector = md;
+            mctrl = mc;
+            comserver = cs;
+            iprange = new IPRange(debugfile);
+
+            //软件界面中文字按语言配置初始化
+            shdata.change_language(this, custconf.language);
+            button_poweroff.Text = res("res_msg_poweroff");
+            button_setting.Text = res("res_s_setting");
+
+            textBox_ipadd_1.Text = custconf.ipadd_1.ToString();
+            textBox_ipadd_2.Text = custconf.ipadd_2.ToString();
+            textBox_ipadd_3_head.Text = custconf.ipadd_3_head.ToString();
+            textBox_ipadd_4_head.Text = custconf.ipadd_4_head.ToString();
+            textBox_ipadd_3_tail.Text = custconf.ipadd_3_tail.ToString();
+            textBox_ipadd_4_tail.Text = custconf.ipadd_4_tail.ToString();
+            textBox_ipadd_remark.Text = custconf.ipadd_remark;
+
+            // IP段列表，格式：enabled#[remark:]range;
+            foreach (string item in custconf.iprange.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] part = item.Split('#');
+                bool enabled = part.Length > 1 && part[0] == "true";
+                checkedListBox_iprange.Items.Add(part[part.Length - 1], enabled);
+                if (enabled)
+                    iprange.Add(range_of(part[part.Length - 1]));
+            }
+            checkedListBox_iprange.ItemCheck += new ItemCheckEventHandler(this.checkedListBox_iprange_ItemCheck);
+
+            show_columns();
+        }
+
+        private string res(string name)
+        {
+            return shdata.res_language.GetString(name);
+        }
+
+        private static string range_of(string item)
+        {
+            return item.Substring(item.LastIndexOf(':') + 1);
+        }
+
+        //-----------------------------------------IP段
+        private void button_setIP_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                custconf.ipadd_1 = int.Parse(textBox_ipadd_1.Text);
+                custconf.ipadd_2 = int.Parse(textBox_ipadd_2.Text);
+                custconf.ipadd_3_head = int.Parse(textBox_ipadd_3_head.Text);
+                custconf.ipadd_4_head = int.Parse(textBox_ipadd_4_head.Text);
+                custconf.ipadd_3_tail = int.Parse(textBox_ipadd_3_tail.Text);
+                custconf.ipadd_4_tail = int.Parse(textBox_ipadd_4_tail.Text);
+            }
+            catch (FormatException ex)
+            {
+                MessageBox.Show(res("res_msg_inputwrong") + ex.Message, res("res_msg_error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            custconf.ipadd_remark = textBox_ipadd_remark.Text.Trim();
+
+            string item = custconf.ipadd_1 + "." + custconf.ipadd_2 + "." + custconf.ipadd_3_head + "." + custconf.ipadd_4_head + "~" + custconf.ipadd_3_tail + "." + custconf.ipadd_4_tail;
+            if (custconf.ipadd_remark != "")
+                item = custconf.ipadd_remark + ":" + item;
+
+            if (checkedListBox_iprange.Items.Contains(item))
+            {
+                MessageBox.Show(res("res_msg_iprangealreadythere"), res("res_s_warn"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            int index = checkedListBox_iprange.Items.Add(item);
+            checkedListBox_iprange.SetItemChecked(index, true);
+        }
+
+        // 勾选的IP段参与扫描，并保存到配置文件
+        private void checkedListBox_iprange_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            string range = range_of(checkedListBox_iprange.Items[e.Index].ToString());
+            if (e.NewValue == CheckState.Checked)
+                iprange.Add(range);
+            else
+                iprange.Remove(range);
+
+            string str = "";
+            for (int i = 0; i < checkedListBox_iprange.Items.Count; i++)
+            {
+                bool enabled = (i == e.Index) ? e.NewValue == CheckState.Checked : checkedListBox_iprange.GetItemChecked(i);
+                str += (enabled ? "true" : "false") + "#" + checkedListBox_iprange.Items[i] + ";";
+            }
+            custconf.iprange = str;
+            custconf.flush();
+        }
+
+        //-----------------------------------------扫描
+        private async void button_scan_Click(object sender, EventArgs e)
+        {
+            if (scanning)
+            {
+                mdetector.MinerScanStop();
+                return;
+            }
+            if (iprange.count == 0)
+            {
+                MessageBox.Show(res("res_msg_selectIPrange"), res("res_s_warn"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            await scan_miners(false);
+        }
+
+        private void button_autoscan_Click(object sender, EventArgs e)
+        {
+            if (timer_autoscan.Enabled)
+            {
+                timer_autoscan.Stop();
+                button_autoscan.Text = res("string_button_autoscan");
+                return;
+            }
+            if (iprange.count == 0)
+            {
+                MessageBox.Show(res("res_msg_selectIPrange"), res("res_s_warn"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            timer_autoscan.Interval = custconf.autoscantime * 1000;
+            timer_autoscan.Start();
+            button_autoscan.Text = res("res_s_stopscan");
+            timer_autoscan_Tick(sender, e);
+        }
+
+        private async void timer_autoscan_Tick(object sender, EventArgs e)
+        {
+            if (!scanning && iprange.count > 0)
+                await scan_miners(false);
+        }
+
+        private async void button_scansp_Click(object sender, EventArgs e)
+        {
+            if (scanning || !select_miners())
+                return;
+            await scan_miners(true);
+        }
+
+        // 扫描全部勾选的IP段，或只刷新选中的矿机
+        private async Task scan_miners(bool selected)
+        {
+            scanning = true;
+            scancnt = 0;
+            scanfoundcnt = 0;
+            scantotal = selected ? shdata.ipSelectedMiners.Count : iprange.totalip;
+            button_scan.Text = res("res_s_stopscan");
+            button_scan.Enabled = !selected;
+            button_scansp.Enabled = false;
+            label_scanresult.Text = res("res_s_scaning");
+
+            List<stIPRange> ranges = new List<stIPRange>(iprange.ranges);
+            if (selected)
+                await Task.Run(() => mdetector.SpMinerScan(new ScanMinerCallBack(ScanCallBack)));
+            else
+                await Task.Run(() => mdetector.MinerScan(ranges, new ScanMinerCallBack(ScanCallBack)));
+
+            scanning = false;
+            button_scan.Text = res("string_button_scan");
+            button_scan.Enabled = true;
+            button_scansp.Enabled = true;
+            label_scanresult.Text = res("res_msg_scan_4") + scan_text();
+        }
+
+        private string scan_text()
+        {
+            return res("res_msg_scan_1") + scancnt + "/" + scantotal + res("res_msg_scan_2") + scanfoundcnt + res("res_msg_scan_3");
+        }
+
+        // 扫描线程回调，转到界面线程显示
+        private void ScanCallBack(MinerProperty mdata)
+        {
+            if (!this.IsDisposed)
+                this.Invoke(new ScanMinerCallBack(ShowMiner), new object[] { mdata });
+        }
+
+        private void ShowMiner(MinerProperty mdata)
+        {
+            scancnt++;
+            if (mdata.detected)
+                scanfoundcnt++;
+            if (mdata.detected || minerlist.ContainsKey(mdata.IP))
+            {
+                minerlist[mdata.IP] = mdata;
+                update_row(mdata.IP);
+            }
+            if (scanning)
+                label_scanresult.Text = res("res_s_scaning") + " " + scan_text();
+        }
+
+        //-----------------------------------------矿机列表
+        // 与ShareData.MinerlistColumnName的顺序一致
+        private static string[] miner_cells(MinerProperty m)
+        {
+            return new string[] { m.IP, m.status, m.type, m.workmode, m.ErrorCode, m.rthashrate, m.avhashrate, m.physicalhashrate,
+                m.tempboard, m.tempMax, m.tempMin, m.tempAvg, m.fanspeed, m.fanduty, m.duration, m.corevolt, m.actmacro,
+                m.pool1, m.pool2, m.pool3, m.account1, m.account2, m.account3, m.freq, m.network, m.swversion, m.fwversion, m.hwversion, m.mac };
+        }
+
+        private void update_row(string ip)
+        {
+            string[] cells = miner_cells(minerlist[ip]);
+            ListViewItem lvi = listView_miner.Items[ip];
+            if (lvi == null)
+            {
+                lvi = new ListViewItem();
+                lvi.Name = ip;
+                listView_miner.Items.Add(lvi);
+            }
+            lvi.SubItems.Clear();
+            lvi.Text = cells[columnshown[0]];
+            for (int i = 1; i < columnshown.Count; i++)
+                lvi.SubItems.Add(cells[columnshown[i]]);
+        }
+
+        // 按设置显示列表的列
+        private void show_columns()
+        {
+            string[] cs = custconf.column_checked.Split(';');
+            columnshown.Clear();
+            listView_miner.Columns.Clear();
+            foreach (KeyValuePair<int, string> col in shdata.MinerlistColumn)
+            {
+                bool show = custconf.column_checked == custconf.noInit || col.Key == 0;
+                if (!show && col.Key < cs.Length)
+                    bool.TryParse(cs[col.Key], out show);
+                if (show)
+                {
+                    columnshown.Add(col.Key);
+                    listView_miner.Columns.Add(col.Value, 100);
+                }
+            }
+            foreach (string ip in minerlist.Keys)
+                update_row(ip);
+        }
+
+        // 列表中选中的矿机
+        private bool select_miners()
+        {
+            shdata.ipSelectedMiners = listView_miner.SelectedItems.Cast<ListViewItem>().Select(x => x.Name).ToList();
+            if (shdata.ipSelectedMiners.Count == 0)
+            {
+                MessageBox.Show(res("res_msg_selectminer"), res("res_s_warn"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return false;
+            }
+            return true;
+        }
+
+        //-----------------------------------------工作模式
+        private void comboBox_minertype_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            comboBox_workmode.Items.Clear();
+            Dictionary<string, int> modes = comboBox_minertype.SelectedItem.ToString() == "B2S" ? shdata.WorkMode_B2S : shdata.WorkMode_SIMBA;
+            comboBox_workmode.Items.AddRange(modes.Keys.ToArray());
+        }
+
+        //-----------------------------------------设置
+        private void button_setting_Click(object sender, EventArgs e)
+        {
+            Form_setting fs = new Form_setting(custconf, shdata, debugfile);
+            if (fs.ShowDialog() == DialogResult.OK)
+            {
+                // 语言在下次启动时生效
+                custconf.language = shdata.language;
+                custconf.flush();
+                timer_autoscan.Interval = custconf.autoscantime * 1000;
+                show_columns();
+            }
+        }
+
+        private void Form_main_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            timer_autoscan.Stop();
+            if (scanning)
+                mdetector.MinerScanStop();
+        }
+    }
+}
