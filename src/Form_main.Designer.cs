@@ -566,6 +566,7 @@ namespace GarleTra
             // 
             // button_minerconfig
             // 
+            this.button_minerconfig.Click += new System.EventHandler(this.button_minerconfig_Click);
             this.button_minerconfig.Location = new System.Drawing.Point(10, 208);
             this.button_minerconfig.Name = "button_minerconfig";
             this.button_minerconfig.Size = new System.Drawing.Size(100, 30);
@@ -574,6 +575,7 @@ namespace GarleTra
             // 
             // button_reboot
             // 
+            this.button_reboot.Click += new System.EventHandler(this.button_reboot_Click);
             this.button_reboot.Location = new System.Drawing.Point(114, 208);
             this.button_reboot.Name = "button_reboot";
             this.button_reboot.Size = new System.Drawing.Size(100, 30);
@@ -582,6 +584,7 @@ namespace GarleTra
             // 
             // button_poweroff
             // 
+            this.button_poweroff.Click += new System.EventHandler(this.button_poweroff_Click);
             this.button_poweroff.Location = new System.Drawing.Point(218, 208);
             this.button_poweroff.Name = "button_poweroff";
             this.button_poweroff.Size = new System.Drawing.Size(100, 30);
@@ -590,6 +593,7 @@ namespace GarleTra
             // 
             // button_stopminer
             // 
+            this.button_stopminer.Click += new System.EventHandler(this.button_stopminer_Click);
             this.button_stopminer.Location = new System.Drawing.Point(322, 208);
             this.button_stopminer.Name = "button_stopminer";
             this.button_stopminer.Size = new System.Drawing.Size(100, 30);
@@ -598,6 +602,7 @@ namespace GarleTra
             // 
             // button_chgpaswd
             // 
+            this.button_chgpaswd.Click += new System.EventHandler(this.button_chgpaswd_Click);
             this.button_chgpaswd.Location = new System.Drawing.Point(426, 208);
             this.button_chgpaswd.Name = "button_chgpaswd";
             this.button_chgpaswd.Size = new System.Drawing.Size(100, 30);
@@ -606,6 +611,7 @@ namespace GarleTra
             // 
             // button_DHCP
             // 
+            this.button_DHCP.Click += new System.EventHandler(this.button_DHCP_Click);
             this.button_DHCP.Location = new System.Drawing.Point(530, 208);
             this.button_DHCP.Name = "button_DHCP";
             this.button_DHCP.Size = new System.Drawing.Size(100, 30);
@@ -614,6 +620,7 @@ namespace GarleTra
             // 
             // button_exlog
             // 
+            this.button_exlog.Click += new System.EventHandler(this.button_exlog_Click);
             this.button_exlog.Location = new System.Drawing.Point(634, 208);
             this.button_exlog.Name = "button_exlog";
             this.button_exlog.Size = new System.Drawing.Size(100, 30);
@@ -622,6 +629,7 @@ namespace GarleTra
             // 
             // button_firmwareupdate
             // 
+            this.button_firmwareupdate.Click += new System.EventHandler(this.button_firmwareupdate_Click);
             this.button_firmwareupdate.Location = new System.Drawing.Point(738, 208);
             this.button_firmwareupdate.Name = "button_firmwareupdate";
             this.button_firmwareupdate.Size = new System.Drawing.Size(100, 30);
@@ -630,6 +638,7 @@ namespace GarleTra
             // 
             // button_led
             // 
+            this.button_led.Click += new System.EventHandler(this.button_led_Click);
             this.button_led.Location = new System.Drawing.Point(842, 208);
             this.button_led.Name = "button_led";
             this.button_led.Size = new System.Drawing.Size(100, 30);
@@ -654,6 +663,7 @@ namespace GarleTra
             // 
             // button_export
             // 
+            this.button_export.Click += new System.EventHandler(this.button_export_Click);
             this.button_export.Location = new System.Drawing.Point(1154, 208);
             this.button_export.Name = "button_export";
             this.button_export.Size = new System.Drawing.Size(100, 30);

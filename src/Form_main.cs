@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -24,6 +27,11 @@ namespace GarleTra
         private int scancnt;
         private int scanfoundcnt;
         private int scantotal;
+
+        private bool jobrunning = false;
+        private string jobtext;
+        private int jobcnt;
+        private int jobgoodcnt;
 
         public Form_main(CustConf cf, ShareData sd, LogFile df, MinerDetector md, MinerControl mc, ComServer cs)
         {
@@ -60,6 +68,24 @@ namespace GarleTra
                     iprange.Add(range_of(part[part.Length - 1]));
             }
             checkedListBox_iprange.ItemCheck += new ItemCheckEventHandler(this.checkedListBox_iprange_ItemCheck);
+
+            checkBox_pool1.Checked = custconf.PoolSel_1;
+            textBox_pool1.Text = custconf.Pool_1;
+            textBox_account1.Text = custconf.Account_1;
+            textBox_suffix1.Text = custconf.suffix1;
+            checkBox_suffixip1.Checked = custconf.suffix_ip_1;
+            checkBox_pool2.Checked = custconf.PoolSel_2;
+            textBox_pool2.Text = custconf.Pool_2;
+            textBox_account2.Text = custconf.Account_2;
+            textBox_suffix2.Text = custconf.suffix2;
+            checkBox_suffixip2.Checked = custconf.suffix_ip_2;
+            checkBox_pool3.Checked = custconf.PoolSel_3;
+            textBox_pool3.Text = custconf.Pool_3;
+            textBox_account3.Text = custconf.Account_3;
+            textBox_suffix3.Text = custconf.suffix3;
+            checkBox_suffixip3.Checked = custconf.suffix_ip_3;
+            textBox_temptarget.Text = shdata.targetTemp.ToString();
+            textBox_minfanspeed.Text = shdata.minFanSpeed.ToString();
 
             show_columns();
         }
@@ -288,6 +314,197 @@ namespace GarleTra
             comboBox_workmode.Items.Clear();
             Dictionary<string, int> modes = comboBox_minertype.SelectedItem.ToString() == "B2S" ? shdata.WorkMode_B2S : shdata.WorkMode_SIMBA;
             comboBox_workmode.Items.AddRange(modes.Keys.ToArray());
+        }
+
+        //-----------------------------------------矿机控制
+        // 询问后在后台控制选中的矿机，界面显示进度及成功、失败的台数
+        private async Task<bool> miner_job(string ask, string doing, string done, Action<MinerControlCallBack> job)
+        {
+            if (jobrunning || !select_miners())
+                return false;
+            if (ask != null && DialogResult.Yes != MessageBox.Show(ask + "\n" + res("res_msg_askconfig_1") + shdata.ipSelectedMiners.Count + res("res_msg_askconfig_2"),
+                res("res_s_warn"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                return false;
+
+            jobrunning = true;
+            jobcnt = 0;
+            jobgoodcnt = 0;
+            jobtext = res(doing);
+            show_job();
+            await Task.Run(() => job(new MinerControlCallBack(MinerJobCallBack)));
+            jobtext = res(done);
+            show_job();
+            jobrunning = false;
+            return true;
+        }
+
+        private void MinerJobCallBack(string ip, bool done)
+        {
+            Interlocked.Increment(ref jobcnt);
+            if (done)
+                Interlocked.Increment(ref jobgoodcnt);
+            this.BeginInvoke(new Action(show_job));
+        }
+
+        private void show_job()
+        {
+            label_scanresult.Text = jobtext + res("res_msg_control_done_2") + shdata.ipSelectedMiners.Count + res("res_msg_control_done_3") + jobgoodcnt
+                + res("res_msg_control_done_4") + (jobcnt - jobgoodcnt) + res("res_msg_control_done_5");
+        }
+
+        private async void button_minerconfig_Click(object sender, EventArgs e)
+        {
+            if (checkBox_workmode.Checked && (comboBox_minertype.SelectedItem == null || comboBox_workmode.SelectedItem == null))
+            {
+                MessageBox.Show(res("res_msg_selectmode"), res("res_s_warn"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            if (checkBox_fanctrl.Checked && !radioButton_fanauto.Checked && !radioButton_fanduty.Checked)
+            {
+                MessageBox.Show(res("res_msg_selectfanctrl"), res("res_s_warn"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            try
+            {
+                shdata.targetTemp = int.Parse(textBox_temptarget.Text);
+                shdata.minFanSpeed = int.Parse(textBox_minfanspeed.Text);
+            }
+            catch (FormatException ex)
+            {
+                MessageBox.Show(res("res_msg_inputwrong") + ex.Message, res("res_msg_error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
+            custconf.PoolSel_1 = checkBox_pool1.Checked;
+            custconf.Pool_1 = textBox_pool1.Text.Trim();
+            custconf.Account_1 = textBox_account1.Text.Trim();
+            custconf.suffix1 = textBox_suffix1.Text.Trim();
+            custconf.suffix_ip_1 = checkBox_suffixip1.Checked;
+            custconf.PoolSel_2 = checkBox_pool2.Checked;
+            custconf.Pool_2 = textBox_pool2.Text.Trim();
+            custconf.Account_2 = textBox_account2.Text.Trim();
+            custconf.suffix2 = textBox_suffix2.Text.Trim();
+            custconf.suffix_ip_2 = checkBox_suffixip2.Checked;
+            custconf.PoolSel_3 = checkBox_pool3.Checked;
+            custconf.Pool_3 = textBox_pool3.Text.Trim();
+            custconf.Account_3 = textBox_account3.Text.Trim();
+            custconf.suffix3 = textBox_suffix3.Text.Trim();
+            custconf.suffix_ip_3 = checkBox_suffixip3.Checked;
+            custconf.flush();
+
+            shdata.keepworkmode = !checkBox_workmode.Checked;
+            if (checkBox_workmode.Checked)
+            {
+                shdata.ConfigMinerType = comboBox_minertype.SelectedItem.ToString();
+                shdata.SetWorkMode = comboBox_workmode.SelectedItem.ToString();
+            }
+            shdata.keepfanctrlorg = !checkBox_fanctrl.Checked;
+            shdata.AutoFan = radioButton_fanauto.Checked;
+
+            await miner_job(res("res_msg_config"), "res_msg_configing", "res_msg_config_done", cb => mctrl.config_miners(cb));
+        }
+
+        private async void button_reboot_Click(object sender, EventArgs e)
+        {
+            await miner_job(res("res_msg_reboot"), "res_msg_rebooting", "res_s_complate", cb => mctrl.reboot_miners(cb));
+        }
+
+        private async void button_poweroff_Click(object sender, EventArgs e)
+        {
+            await miner_job(res("res_msg_poweroff"), "res_msg_poweroffing", "res_s_complate", cb => mctrl.poweroff_miners(cb));
+        }
+
+        private async void button_stopminer_Click(object sender, EventArgs e)
+        {
+            await miner_job(res("res_msg_stopmine"), "res_msg_stopmining", "res_s_complate", cb => mctrl.stop_miners(cb));
+        }
+
+        private async void button_DHCP_Click(object sender, EventArgs e)
+        {
+            await miner_job(res("res_msg_dhcp"), "res_msg_configing", "res_s_complate", cb => mctrl.config_miners_dhcp(cb));
+        }
+
+        private async void button_chgpaswd_Click(object sender, EventArgs e)
+        {
+            if (jobrunning || !select_miners())
+                return;
+            if (new Form_chgpassword(custconf, shdata, debugfile).ShowDialog() == DialogResult.OK)
+                await miner_job(null, "res_msg_chgpding", "res_s_complate", cb => mctrl.changepassword_miners(cb));
+        }
+
+        private async void button_exlog_Click(object sender, EventArgs e)
+        {
+            if (jobrunning || !select_miners())
+                return;
+            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            if (fbd.ShowDialog() != DialogResult.OK)
+                return;
+            string folder = fbd.SelectedPath + Path.DirectorySeparatorChar;
+            if (await miner_job(null, "res_msg_getloging", "res_s_complate", cb => mctrl.getlog_miners(cb, folder)))
+                MessageBox.Show(res("res_msg_filesaveto") + folder, res("res_msg_getlog"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        private async void button_firmwareupdate_Click(object sender, EventArgs e)
+        {
+            if (jobrunning || !select_miners())
+                return;
+            if (new Form_fwupdate(custconf, shdata).ShowDialog() == DialogResult.OK)
+                await miner_job(res("res_msg_fwup") + "\n" + res("res_msg_fwuping_note"), "res_msg_fwuping", "res_msg_fwup_complate",
+                    cb => mctrl.upgrade_miners(cb, new MinerControlCallBack(FwUploadCallBack)));
+        }
+
+        // 每台矿机固件上传的结果显示在列表的状态中
+        private void FwUploadCallBack(string ip, bool done)
+        {
+            this.BeginInvoke(new Action(() =>
+            {
+                if (!minerlist.ContainsKey(ip))
+                    return;
+                MinerProperty m = minerlist[ip];
+                m.status = res(done ? "res_s_complate" : "res_s_fail");
+                minerlist[ip] = m;
+                update_row(ip);
+            }));
+        }
+
+        private void button_led_Click(object sender, EventArgs e)
+        {
+            // Form_led关闭时自行Dispose，非模态显示
+            if (!jobrunning && select_miners())
+                new Form_led(custconf, shdata, mctrl).Show(this);
+        }
+
+        //-----------------------------------------导出列表
+        private void button_export_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.Filter = "CSV (*.csv)|*.csv";
+            if (sfd.ShowDialog() == DialogResult.OK)
+                export_list(sfd.FileName);
+        }
+
+        private void export_list(string filename)
+        {
+            try
+            {
+                using (StreamWriter sw = new StreamWriter(filename, false, Encoding.UTF8))
+                {
+                    sw.WriteLine(string.Join(",", listView_miner.Columns.Cast<ColumnHeader>().Select(c => csv_field(c.Text))));
+                    foreach (ListViewItem lvi in listView_miner.Items)
+                        sw.WriteLine(string.Join(",", lvi.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => csv_field(c.Text))));
+                }
+                MessageBox.Show(res("res_msg_filesaveto") + filename, res("string_button_export"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(res("res_msg_exporterror") + ex.Message, res("res_msg_exportfail"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private static string csv_field(string text)
+        {
+            text = text ?? "";
+            return text.IndexOfAny(new char[] { ',', '"', '\n' }) < 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
         //-----------------------------------------设置

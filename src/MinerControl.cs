@@ -367,6 +367,7 @@ namespace GarleTra
             httpClient.MaxResponseContentBufferSize = 256000;
             httpClient.DefaultRequestHeaders.ExpectContinue = false;
             httpClient.DefaultRequestHeaders.Add("user-agent", "GarleTra");
+            httpClient.DefaultRequestHeaders.Add("Authorization", MinerDetector.GetAuthorization(custconf.webuser, custconf.webpwd));
             httpClient.Timeout = TimeSpan.FromMinutes(5);
 
             var multiPartFormDataContent = new MultipartFormDataContent("Upload Fireware----" + DateTime.Now.ToString(CultureInfo.InvariantCulture));
@@ -450,6 +451,7 @@ namespace GarleTra
             httpClient.MaxResponseContentBufferSize = 256000;
             httpClient.DefaultRequestHeaders.ExpectContinue = false;
             httpClient.DefaultRequestHeaders.Add("user-agent", "GarleTra");
+            httpClient.DefaultRequestHeaders.Add("Authorization", MinerDetector.GetAuthorization(custconf.webuser, custconf.webpwd));
             httpClient.Timeout = TimeSpan.FromMinutes(5);
 
             var multiPartFormDataContent = new MultipartFormDataContent("Upload Fireware----" + DateTime.Now.ToString(CultureInfo.InvariantCulture));
@@ -512,6 +514,7 @@ namespace GarleTra
             httpClient.MaxResponseContentBufferSize = 256000;
             httpClient.DefaultRequestHeaders.ExpectContinue = false;
             httpClient.DefaultRequestHeaders.Add("user-agent", "GarleTra");
+            httpClient.DefaultRequestHeaders.Add("Authorization", MinerDetector.GetAuthorization(custconf.webuser, custconf.webpwd));
             httpClient.Timeout = TimeSpan.FromMinutes(5);
 
             var multiPartFormDataContent = new MultipartFormDataContent("Upload Fireware----" + DateTime.Now.ToString(CultureInfo.InvariantCulture));

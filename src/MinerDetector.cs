@@ -821,7 +821,7 @@ namespace GarleTra
             return cche;
         }
 
-        private static string GetAuthorization(string username, string password)
+        public static string GetAuthorization(string username, string password)
         {
             string credential = string.Format("{0}:{1}", username, password);
             return "Basic " + Convert.ToBase64String(new System.Text.ASCIIEncoding().GetBytes(credential));

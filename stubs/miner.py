@@ -33,7 +33,7 @@ class Miner:
         os.makedirs(self.dir, exist_ok=True)
         self.mac = args.mac or "02:00:" + ":".join("%02x" % int(b) for b in args.ip.split("."))
         self.conf = default_conf()
-        self.net = {"nettype": "DHCP", "ipaddress": self.ip, "netmask": "255.0.0.0", "gateway": "127.0.0.1",
+        self.net = {"nettype": "Static", "ipaddress": self.ip, "netmask": "255.0.0.0", "gateway": "127.0.0.1",
                     "dnsservers": "127.0.0.1", "hostname": self.type}
         self.mining, self.power, self.exitstatus = True, "on", ""
         self.led = {"cmd": "Stop", "type": "", "cycle": ""}
@@ -84,9 +84,9 @@ class Miner:
         self.start()
 
     def poweroff(self):
-        self.stop()
         self.power = "off"
         self.write_state()
+        self.stop()
         os._exit(0)
 
     def move(self, newip):
@@ -215,8 +215,8 @@ def make_handler(m):
             if fn is None:
                 return self.reply(404, "Not Found")
             code, out = fn(m, page, q, body, self.headers)
-            self.reply(code, out if isinstance(out, bytes) else (json.dumps(out) if isinstance(out, dict) else out))
             m.write_state()
+            self.reply(code, out if isinstance(out, bytes) else (json.dumps(out) if isinstance(out, dict) else out))
     return Handler
 
 
@@ -315,6 +315,7 @@ def apply_fw(m, page, q, body, h):
     m.firmware["applied"] = "clear" if "clear" in page else "keep"
     if "clear" in page:
         m.conf = default_conf()
+    m.later(m.reboot)
     return 200, "ok"
 
 

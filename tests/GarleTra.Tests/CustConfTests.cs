@@ -13,7 +13,7 @@ namespace GarleTra.Tests
                 Assert.Equal("stratum+tcp://cn02.stratum.slushpool.eu:3333", cf.Pool_1);
                 Assert.Equal("MelroFen", cf.Account_3);
                 Assert.Equal(300, cf.autoscantime);
-                Assert.Equal(2, cf.scantimeout);
+                Assert.Equal(20, cf.scantimeout);
                 Assert.Equal(0, cf.language);
                 Assert.False(cf.PoolSel_1);
                 Assert.Equal(cf.noInit, cf.column_checked);

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -165,6 +167,79 @@ namespace GarleTra.Tests
                 Assert.Equal(1, cf.language);
                 main.Dispose();
                 Assert.Equal("Scan", Farm.Find<Button>(Start(), "button_scan").Text);
+            }
+        }
+    
+        [Fact]
+        public void Miner_jobs_say_when_no_miner_is_selected()
+        {
+            using (new Farm())
+            {
+                Form_main main = Start();
+                string said = null;
+                Farm.AnswerMessage(text => said = text);
+                Farm.Click(main, "button_reboot");
+                Farm.WaitFor(() => said != null);
+                Assert.Equal(Ch("res_msg_selectminer"), said);
+            }
+        }
+
+        [Fact]
+        public void Configure_asks_then_sends_the_fields_and_keeps_them()
+        {
+            using (var farm = new Farm("IPRange", "true#127.0.14.2~3;"))
+            {
+                farm.StartMiner("127.0.14.2", "B2T");
+                farm.StartMiner("127.0.14.3", "Simba");
+                Form_main main = Start();
+                Scan(main);
+                Miners(main).Items["127.0.14.2"].Selected = true;
+                Farm.Find<CheckBox>(main, "checkBox_pool1").Checked = true;
+                Farm.Find<TextBox>(main, "textBox_pool1").Text = "stratum+tcp://mine.test:3333";
+                Farm.Find<TextBox>(main, "textBox_account1").Text = "crew";
+                Farm.Find<TextBox>(main, "textBox_suffix1").Text = "a";
+                Farm.Find<CheckBox>(main, "checkBox_workmode").Checked = true;
+                string said = null;
+                Farm.AnswerMessage(text => said = text);
+                Farm.Click(main, "button_minerconfig");
+                Farm.WaitFor(() => said != null);
+                Assert.Equal(Ch("res_msg_selectmode"), said);
+
+                Farm.Find<ComboBox>(main, "comboBox_minertype").SelectedItem = "B2T";
+                Farm.Find<ComboBox>(main, "comboBox_workmode").SelectedItem = "Efficiency";
+                Farm.AnswerMessage(text => said = text, DialogResult.Yes);
+                Farm.Click(main, "button_minerconfig");
+                Farm.WaitFor(() => Farm.Find<Label>(main, "label_scanresult").Text.StartsWith(Ch("res_msg_config_done")));
+                Assert.StartsWith(Ch("res_msg_config"), said);
+                Assert.Contains("crew.a", File.ReadAllText(Path.Combine(farm.MinerDir("127.0.14.2"), "state.json")));
+                Assert.Contains("\"BCmining\": \"1\"", File.ReadAllText(Path.Combine(farm.MinerDir("127.0.14.2"), "state.json")));
+                Assert.DoesNotContain("crew", File.ReadAllText(Path.Combine(farm.MinerDir("127.0.14.3"), "state.json")));
+
+                main.Dispose();
+                main = Start();
+                Assert.Equal("stratum+tcp://mine.test:3333", Farm.Find<TextBox>(main, "textBox_pool1").Text);
+                Assert.True(Farm.Find<CheckBox>(main, "checkBox_pool1").Checked);
+            }
+        }
+
+        [Fact]
+        public void Export_writes_the_shown_columns_and_rows_as_csv()
+        {
+            using (var farm = new Farm("IPRange", "true#127.0.14.4~5;"))
+            {
+                farm.StartMiner("127.0.14.4", "Pumbaa");
+                farm.StartMiner("127.0.14.5", "Simba");
+                Form_main main = Start();
+                Scan(main);
+                string csv = Path.Combine(farm.Dir, "miners.csv");
+                Farm.AnswerMessage(text => { });
+                typeof(Form_main).GetMethod("export_list", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { csv });
+
+                string[] lines = File.ReadAllLines(csv);
+                Assert.Equal(3, lines.Length);
+                Assert.StartsWith("IP,状态,机型,", lines[0]);
+                Assert.Equal(Miners(main).Items.Cast<ListViewItem>().Select(i => i.Name + ",").OrderBy(n => n), lines.Skip(1).Select(l => l.Substring(0, l.IndexOf(',') + 1)).OrderBy(n => n));
+                Assert.Contains(",B2S,", lines.Single(l => l.StartsWith("127.0.14.4,")));
             }
         }
     }
