@@ -647,6 +647,7 @@ namespace GarleTra
             // 
             // button_IPAuto
             // 
+            this.button_IPAuto.Click += new System.EventHandler(this.button_IPAuto_Click);
             this.button_IPAuto.Location = new System.Drawing.Point(946, 208);
             this.button_IPAuto.Name = "button_IPAuto";
             this.button_IPAuto.Size = new System.Drawing.Size(100, 30);

@@ -28,6 +28,7 @@ namespace GarleTra
         private int scanfoundcnt;
         private int scantotal;
 
+        private Form_changeIP form_changeip;
         private bool jobrunning = false;
         private string jobtext;
         private int jobcnt;
@@ -474,6 +475,18 @@ namespace GarleTra
                 new Form_led(custconf, shdata, mctrl).Show(this);
         }
 
+        //-----------------------------------------静态IP
+        // 同一时间只开一个：它的监听占用IP Report端口
+        private void button_IPAuto_Click(object sender, EventArgs e)
+        {
+            if (form_changeip == null || form_changeip.IsDisposed)
+            {
+                form_changeip = new Form_changeIP(custconf, shdata, debugfile);
+                form_changeip.Show(this);
+            }
+            form_changeip.Activate();
+        }
+
         //-----------------------------------------导出列表
         private void button_export_Click(object sender, EventArgs e)
         {
@@ -524,6 +537,8 @@ namespace GarleTra
         private void Form_main_FormClosing(object sender, FormClosingEventArgs e)
         {
             timer_autoscan.Stop();
+            if (form_changeip != null && !form_changeip.IsDisposed)
+                form_changeip.Close();
             if (scanning)
                 mdetector.MinerScanStop();
         }

@@ -92,6 +92,7 @@ class Miner:
     def move(self, newip):
         self.stop()
         self.ip = self.net["ipaddress"] = newip
+        self.write_state()
         self.start()
 
     def ip_report(self, *_):

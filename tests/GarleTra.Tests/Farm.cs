@@ -21,6 +21,7 @@ namespace GarleTra.Tests
         public static readonly string Root = FindRoot();
         public readonly string Dir;
         private readonly string olddir = Environment.CurrentDirectory;
+        private readonly SynchronizationContext oldcontext = SynchronizationContext.Current;
         private readonly List<Process> miners = new List<Process>();
 
         public Farm(params string[] settings)
@@ -33,6 +34,8 @@ namespace GarleTra.Tests
             File.WriteAllText(Path.Combine(Dir, "garletra.config"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration><appSettings>\n"
                 + string.Concat(conf.Select(kv => "<add key=\"" + kv.Key + "\" value=\"" + kv.Value + "\" />\n")) + "</appSettings></configuration>\n");
             Environment.CurrentDirectory = Dir;
+            // the forms' awaits come back to this thread, as in the program's message loop
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         }
 
         private static string FindRoot()
@@ -93,6 +96,12 @@ namespace GarleTra.Tests
             }
         }
 
+        // a string of the Chinese resources, the default language
+        public static string Ch(string name)
+        {
+            return new ShareData(0).res_language.GetString(name);
+        }
+
         public static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
@@ -133,13 +142,17 @@ namespace GarleTra.Tests
         public void Dispose()
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                f.Close();
                 f.Dispose();
+            }
             foreach (Process p in miners.Where(p => !p.HasExited))
             {
                 p.Kill();
                 p.WaitForExit();
             }
             Environment.CurrentDirectory = olddir;
+            SynchronizationContext.SetSynchronizationContext(oldcontext);
         }
     }
 }

@@ -18,11 +18,6 @@ namespace GarleTra.Tests
             return main;
         }
 
-        private static string Ch(string name)
-        {
-            return new ShareData(0).res_language.GetString(name);
-        }
-
         private static ListView Miners(Form main)
         {
             return Farm.Find<ListView>(main, "listView_miner");
@@ -64,7 +59,7 @@ namespace GarleTra.Tests
                 string said = null;
                 Farm.AnswerMessage(text => said = text);
                 Farm.Click(main, "button_setIP");
-                Assert.Equal(Ch("res_msg_iprangealreadythere"), said);
+                Assert.Equal(Farm.Ch("res_msg_iprangealreadythere"), said);
 
                 Farm.Find<CheckedListBox>(main, "checkedListBox_iprange").SetItemChecked(0, false);
                 main.Dispose();
@@ -106,7 +101,7 @@ namespace GarleTra.Tests
                 Farm.AnswerMessage(text => said = text);
                 Farm.Click(main, "button_scan");
                 Farm.WaitFor(() => said != null);
-                Assert.Equal(Ch("res_msg_selectIPrange"), said);
+                Assert.Equal(Farm.Ch("res_msg_selectIPrange"), said);
             }
         }
 
@@ -122,7 +117,7 @@ namespace GarleTra.Tests
                 farm.StartMiner("127.0.8.3", "Pumbaa");
                 Farm.WaitFor(() => Miners(main).Items.Count == 2);
                 Farm.Click(main, "button_autoscan");
-                Assert.Equal(Ch("string_button_autoscan"), Farm.Find<Button>(main, "button_autoscan").Text);
+                Assert.Equal(Farm.Ch("string_button_autoscan"), Farm.Find<Button>(main, "button_autoscan").Text);
             }
         }
 
@@ -180,7 +175,7 @@ namespace GarleTra.Tests
                 Farm.AnswerMessage(text => said = text);
                 Farm.Click(main, "button_reboot");
                 Farm.WaitFor(() => said != null);
-                Assert.Equal(Ch("res_msg_selectminer"), said);
+                Assert.Equal(Farm.Ch("res_msg_selectminer"), said);
             }
         }
 
@@ -203,14 +198,14 @@ namespace GarleTra.Tests
                 Farm.AnswerMessage(text => said = text);
                 Farm.Click(main, "button_minerconfig");
                 Farm.WaitFor(() => said != null);
-                Assert.Equal(Ch("res_msg_selectmode"), said);
+                Assert.Equal(Farm.Ch("res_msg_selectmode"), said);
 
                 Farm.Find<ComboBox>(main, "comboBox_minertype").SelectedItem = "B2T";
                 Farm.Find<ComboBox>(main, "comboBox_workmode").SelectedItem = "Efficiency";
                 Farm.AnswerMessage(text => said = text, DialogResult.Yes);
                 Farm.Click(main, "button_minerconfig");
-                Farm.WaitFor(() => Farm.Find<Label>(main, "label_scanresult").Text.StartsWith(Ch("res_msg_config_done")));
-                Assert.StartsWith(Ch("res_msg_config"), said);
+                Farm.WaitFor(() => Farm.Find<Label>(main, "label_scanresult").Text.StartsWith(Farm.Ch("res_msg_config_done")));
+                Assert.StartsWith(Farm.Ch("res_msg_config"), said);
                 Assert.Contains("crew.a", File.ReadAllText(Path.Combine(farm.MinerDir("127.0.14.2"), "state.json")));
                 Assert.Contains("\"BCmining\": \"1\"", File.ReadAllText(Path.Combine(farm.MinerDir("127.0.14.2"), "state.json")));
                 Assert.DoesNotContain("crew", File.ReadAllText(Path.Combine(farm.MinerDir("127.0.14.3"), "state.json")));
