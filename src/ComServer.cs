@@ -14,7 +14,7 @@ namespace GarleTra
         CustConf custconf;
         ShareData shdata;
         LogFile debugfile;
-        string remoteUri = "http://203.0.113.10:8099/pub/";
+        string remoteUri;
         string apppath = "/GarleTra/";
         ComServerCallBack checknewappcb;
         System.Version localVersion;
@@ -58,6 +58,7 @@ namespace GarleTra
             custconf = cf;
             shdata = sd;
             debugfile = df;
+            remoteUri = custconf.updateserver;
         }
 
         public void checkAppNewVersion(ComServerCallBack cb, Version version)
@@ -147,7 +148,7 @@ namespace GarleTra
         {
             bool getfw = false;
             string getUrl = remoteUri + apppath;
-            string currentdir = System.IO.Directory.GetCurrentDirectory() + "\\";
+            string currentdir = System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar;
             string filename = strinput;
             WebClient client = new WebClient();
             debugfile.writeline("Download APP from " + getUrl + filename + " to " + currentdir + filename);

@@ -33,7 +33,8 @@ namespace GarleTra
             {"FWup_Path", "" },
             {"webuser", "root"},
             {"webpwd", "root"},
-            {"UploadCSV_En", "yes"}
+            {"UploadCSV_En", "yes"},
+            {"UpdateServer", "http://203.0.113.10:8099/pub/"}
         };
         //default value for auto scan time
         private Dictionary<string, int> DefaultValue =
@@ -500,6 +501,12 @@ namespace GarleTra
         {
             get { return get_string("UploadCSV_En"); }
             set { set_string("UploadCSV_En", value); }
+        }
+
+        public string updateserver
+        {
+            get { return get_string("UpdateServer"); }
+            set { set_string("UpdateServer", value); }
         }
 
         public int language

@@ -656,6 +656,7 @@ namespace GarleTra
             // 
             // button_download
             // 
+            this.button_download.Click += new System.EventHandler(this.button_download_Click);
             this.button_download.Location = new System.Drawing.Point(1050, 208);
             this.button_download.Name = "button_download";
             this.button_download.Size = new System.Drawing.Size(100, 30);
@@ -774,6 +775,7 @@ namespace GarleTra
             this.Name = "Form_main";
             this.Text = "GarleTra";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form_main_FormClosing);
+            this.Shown += new System.EventHandler(this.Form_main_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -487,6 +487,57 @@ namespace GarleTra
             form_changeip.Activate();
         }
 
+        //-----------------------------------------下载固件
+        private async void button_download_Click(object sender, EventArgs e)
+        {
+            if (new Form_fwdownload(custconf, shdata, debugfile, comserver).ShowDialog() != DialogResult.OK)
+                return;
+            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            if (fbd.ShowDialog() != DialogResult.OK)
+                return;
+            string folder = fbd.SelectedPath + Path.DirectorySeparatorChar;
+            button_download.Enabled = false;
+            await Task.Run(() => comserver.FwDownLoad(shdata.fwtype, shdata.filename, folder, new DownLoadCallBack(FwDownloadCallBack)));
+            button_download.Enabled = true;
+        }
+
+        // 下载进度，101为下载完成
+        private void FwDownloadCallBack(bool ret, int per)
+        {
+            this.BeginInvoke(new Action(() =>
+            {
+                if (!ret)
+                    label_scanresult.Text = res("res_msg_fwdownloadfail");
+                else if (per == 101)
+                    label_scanresult.Text = res("res_msg_dwload_done") + " " + shdata.filename;
+                else
+                    label_scanresult.Text = res("res_msg_fwdownloading") + per + "%";
+            }));
+        }
+
+        //-----------------------------------------新版本
+        private void Form_main_Shown(object sender, EventArgs e)
+        {
+            comserver.checkAppNewVersion(new ComServerCallBack(NewVersionCallBack), System.Reflection.Assembly.GetExecutingAssembly().GetName().Version);
+        }
+
+        private void NewVersionCallBack(bool ret, string message)
+        {
+            this.BeginInvoke(new Action(() =>
+            {
+                if (DialogResult.Yes == MessageBox.Show(message, res("res_msg_findnewversion"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                    comserver.downloadApp(new ComServerCallBack(AppDownloadCallBack));
+            }));
+        }
+
+        private void AppDownloadCallBack(bool ret, string message)
+        {
+            this.BeginInvoke(new Action(() =>
+            {
+                MessageBox.Show(message, res("res_msg_findnewversion"), MessageBoxButtons.OK, ret ? MessageBoxIcon.Information : MessageBoxIcon.Error);
+            }));
+        }
+
         //-----------------------------------------导出列表
         private void button_export_Click(object sender, EventArgs e)
         {

@@ -28,7 +28,7 @@ namespace GarleTra.Tests
         {
             Dir = Path.Combine(Path.GetTempPath(), "garletra-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
-            var conf = new Dictionary<string, string> { { "IPRange", "" }, { "ChgIP_Next", "127.0.0.50" }, { "ScanTimeOut", "20" } };
+            var conf = new Dictionary<string, string> { { "IPRange", "" }, { "ChgIP_Next", "127.0.0.50" }, { "ScanTimeOut", "20" }, { "UpdateServer", "http://127.0.0.1:8099/pub/" } };
             for (int i = 0; i + 1 < settings.Length; i += 2)
                 conf[settings[i]] = settings[i + 1];
             File.WriteAllText(Path.Combine(Dir, "garletra.config"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration><appSettings>\n"
@@ -153,6 +153,7 @@ namespace GarleTra.Tests
             }
             Environment.CurrentDirectory = olddir;
             SynchronizationContext.SetSynchronizationContext(oldcontext);
+            Directory.Delete(Dir, true);
         }
     }
 }
