@@ -304,6 +304,7 @@ namespace GarleTra
             {
                 downloadClient.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler(this.fw_download_progress);
                 downloadClient.DownloadFileCompleted += new AsyncCompletedEventHandler(client_DownloadFileCompleted);
+                fwloading = true;
                 downloadClient.DownloadFileAsync(new Uri(getUrl), localpath + filename);
                 getfw = true;
             }
@@ -314,7 +315,6 @@ namespace GarleTra
             }
             if (getfw)
             {
-                fwloading = true;
                 while (fwloading)
                 {
                     Thread.Sleep(500);
