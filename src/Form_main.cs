@@ -24,6 +24,7 @@ namespace GarleTra
         private List<int> columnshown = new List<int>();
 
         private bool scanning = false;
+        private bool fwdownloading = false;
         private int scancnt;
         private int scanfoundcnt;
         private int scantotal;
@@ -490,15 +491,22 @@ namespace GarleTra
         //-----------------------------------------下载固件
         private async void button_download_Click(object sender, EventArgs e)
         {
+            if (fwdownloading)
+            {
+                comserver.fwDownLoadCancel();
+                return;
+            }
             if (new Form_fwdownload(custconf, shdata, debugfile, comserver).ShowDialog() != DialogResult.OK)
                 return;
             FolderBrowserDialog fbd = new FolderBrowserDialog();
             if (fbd.ShowDialog() != DialogResult.OK)
                 return;
             string folder = fbd.SelectedPath + Path.DirectorySeparatorChar;
-            button_download.Enabled = false;
+            fwdownloading = true;
+            button_download.Text = res("string_button_cancel");
             await Task.Run(() => comserver.FwDownLoad(shdata.fwtype, shdata.filename, folder, new DownLoadCallBack(FwDownloadCallBack)));
-            button_download.Enabled = true;
+            fwdownloading = false;
+            button_download.Text = res("string_button_download");
         }
 
         // 下载进度，101为下载完成

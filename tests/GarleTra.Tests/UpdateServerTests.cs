@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -86,6 +87,44 @@ namespace GarleTra.Tests
 
                 Assert.Contains(101, progress);
                 Assert.Equal(UpdateServer.Content("B2T_sdrecovery/B2T_sd.img"), File.ReadAllBytes(Path.Combine(farm.Dir, "B2T_sd.img")));
+            }
+        }
+
+        [Fact]
+        public void Pressing_download_again_while_it_runs_cancels_it()
+        {
+            using (var farm = new Farm())
+            using (new UpdateServer(farm, "Simba_rom/"))
+            {
+                // eight seconds from the stand-in
+                File.WriteAllBytes(Path.Combine(farm.Dir, "update", "www", "pub", "Simba_rom", "Simba_big.tar.gz"), new byte[8000000]);
+                Form_main main = Program.CreateMainWindow();
+                main.Show();
+                Farm.OnDialog(fd =>
+                {
+                    var types = Farm.Find<ComboBox>(fd, "comboBox_miner");
+                    Farm.WaitFor(() => types.Items.Count > 0);
+                    types.SelectedIndex = 0;
+                    Farm.Find<ComboBox>(fd, "comboBox_filename").SelectedIndex = 0;
+                    // Mono's FolderBrowserDialog shows a form whose owner is the dialog
+                    Farm.OnDialog(folder =>
+                    {
+                        ((FolderBrowserDialog)folder.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(folder)).SelectedPath = farm.Dir;
+                        folder.DialogResult = DialogResult.OK;
+                    });
+                    Farm.Click(fd, "button_ok");
+                });
+                Farm.Click(main, "button_download");
+                var button = Farm.Find<Button>(main, "button_download");
+                var label = Farm.Find<Label>(main, "label_scanresult");
+                Assert.Equal(Farm.Ch("string_button_cancel"), button.Text);
+                Farm.WaitFor(() => label.Text.StartsWith(Farm.Ch("res_msg_fwdownloading")));
+
+                button.PerformClick();
+                Farm.WaitFor(() => button.Text == Farm.Ch("string_button_download"), 3000);
+                Farm.WaitFor(() => label.Text == Farm.Ch("res_msg_fwdownloadfail"), 1000);
+                string file = Path.Combine(farm.Dir, "Simba_big.tar.gz");
+                Assert.False(File.Exists(file) && new FileInfo(file).Length == 8000000);
             }
         }
 
