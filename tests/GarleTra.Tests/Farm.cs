@@ -96,6 +96,15 @@ namespace GarleTra.Tests
             }
         }
 
+        // CustConf as Program.CreateMainWindow makes it: its first read on this thread, since Mono's
+        // System.Configuration throws when two threads make the first read of garletra.config at once
+        public static CustConf Conf(LogFile df)
+        {
+            var cf = new CustConf(df);
+            df.SetEnable(cf.logfileenable);
+            return cf;
+        }
+
         // a string of the Chinese resources, the default language
         public static string Ch(string name)
         {

@@ -23,7 +23,7 @@ namespace GarleTra.Tests
         {
             farm = new Farm();
             df = new LogFile();
-            cf = new CustConf(df);
+            cf = Farm.Conf(df);
             sd = new ShareData(1);
             new MinerDetector(cf, sd, df);
             mc = new MinerControl(cf, sd, df);

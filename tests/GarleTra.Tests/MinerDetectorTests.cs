@@ -16,7 +16,7 @@ namespace GarleTra.Tests
                 farm.StartMiner("127.0.3.3", "B2T");
                 farm.StartMiner("127.0.3.4", "Pumbaa", "--compile-time", "\"Jun  9 2020\"");
                 var df = new LogFile();
-                var md = new MinerDetector(new CustConf(df), new ShareData(1), df);
+                var md = new MinerDetector(Farm.Conf(df), new ShareData(1), df);
                 var ipr = new IPRange(df);
                 ipr.Add("127.0.3.2~6");
                 var found = new ConcurrentDictionary<string, MinerProperty>();
@@ -55,7 +55,7 @@ namespace GarleTra.Tests
                     { "127.0.3.5", new[] { "Pumbaa", "2", "0", "FixFreq" } } };
                 var df = new LogFile();
                 var sd = new ShareData(1);
-                var md = new MinerDetector(new CustConf(df), sd, df);
+                var md = new MinerDetector(Farm.Conf(df), sd, df);
                 foreach (var m in modes)
                 {
                     farm.StartMiner(m.Key, m.Value[0]);
