@@ -161,6 +161,7 @@ namespace GarleTra
             {
                 debugfile.exceptionwrite("App Download Error : " + ex.Message);
             }
+            client.Dispose();
             if (getfw)
             {
                 appdownloadcallback(getfw, filename + shdata.res_language.GetString("res_msg_dwload_to") + currentdir);
@@ -261,25 +262,30 @@ namespace GarleTra
             {
                 shdata.hwfwList = hw_fw;
             }
+            else
+            {
+                shdata.hwfwList = null;
+            }
 
-            if (getFwInfocallback != null)
+            ComServerCallBack cb = getFwInfocallback;   // getFWinfo_stop可能在另一线程中清空它
+            if (cb != null)
             {
                 if (getserver)
                 {
 
                     if (shdata.hwfwList == null)
                     {
-                        getFwInfocallback(false, shdata.res_language.GetString("res_msg_no_fw"));
+                        cb(false, shdata.res_language.GetString("res_msg_no_fw"));
                     }
                     else
                     {
-                        getFwInfocallback(getserver, shdata.res_language.GetString("res_msg_selectfw"));
+                        cb(getserver, shdata.res_language.GetString("res_msg_selectfw"));
                     }
 
                 }
                 else
                 {
-                    getFwInfocallback(getserver, shdata.res_language.GetString("res_msg_canNOTcnectserver"));
+                    cb(getserver, shdata.res_language.GetString("res_msg_canNOTcnectserver"));
                 }
             }
 
@@ -319,6 +325,7 @@ namespace GarleTra
                 {
                     Thread.Sleep(500);
                 }
+                downloadClient.Dispose();
             }
 
             return getfw;

@@ -150,10 +150,13 @@ namespace GarleTra
 
 		private void Form_Led_Closing(object sender, FormClosingEventArgs e)
 		{
-			if(ledblinking)
+			if(ledblinking && button_start.Enabled)
 			{
 				led_blink_stop();
+				button_start.Enabled = false;
 			}
+			// 矿机回应前不关闭（回调还要用到窗口），停止闪烁后由ShowUI关闭
+			e.Cancel = !button_start.Enabled;
 		}
 
 		protected override void Dispose(bool disposing)

@@ -244,7 +244,7 @@ namespace GarleTra
         }
         #endregion
         
-        private async void ProcessMiner(string orgip, string mac)
+        private async Task ProcessMiner(string orgip, string mac)
         {
             bool chg_en = true;
             if (!checkBox_autochange.Checked)
@@ -381,6 +381,7 @@ namespace GarleTra
             Ping ping = new Ping();
             int timeout = 15000;
             PingReply pr = ping.Send(destSt, timeout);
+            ping.Dispose();
             if (pr.Status == IPStatus.Success)
             {
                 changeIPdone = true;
@@ -441,13 +442,14 @@ namespace GarleTra
         }
 
 
-        private delegate void deleFindMiner(string ip, string mac);
+        private delegate Task deleFindMiner(string ip, string mac);
         private void findminerhandler(string ip, string mac)
         {
             if (this.InvokeRequired)
             {
-                deleFindMiner dele = new deleFindMiner(findminerhandler);
-                this.Invoke(dele, new object[] { ip, mac });
+                deleFindMiner dele = new deleFindMiner(ProcessMiner);
+                // 一台矿机换完IP后再处理下一个IP Report，各自的检测结果不会互相覆盖
+                ((Task)this.Invoke(dele, new object[] { ip, mac })).Wait();
             }
             else
             {

@@ -106,6 +106,12 @@ namespace GarleTra
 			}
 		}
 
+		// 关闭窗口后不再接收固件列表
+		private void Form_fwdownload_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			UpdateSever.getFWinfo_stop();
+		}
+
 		private void comboBox_miner_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			if (shdata.hwfwList != null)
@@ -206,6 +212,7 @@ namespace GarleTra
 			this.MinimizeBox = false;
 			this.Name = "Form_fwdownload";
 			this.Text = "Firmware Download";
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form_fwdownload_FormClosing);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

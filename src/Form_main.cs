@@ -430,7 +430,7 @@ namespace GarleTra
         {
             if (jobrunning || !select_miners())
                 return;
-            if (new Form_chgpassword(custconf, shdata, debugfile).ShowDialog() == DialogResult.OK)
+            if (show_dialog(new Form_chgpassword(custconf, shdata, debugfile)) == DialogResult.OK)
                 await miner_job(null, "res_msg_chgpding", "res_s_complate", cb => mctrl.changepassword_miners(cb));
         }
 
@@ -450,9 +450,16 @@ namespace GarleTra
         {
             if (jobrunning || !select_miners())
                 return;
-            if (new Form_fwupdate(custconf, shdata).ShowDialog() == DialogResult.OK)
+            if (show_dialog(new Form_fwupdate(custconf, shdata)) == DialogResult.OK)
                 await miner_job(res("res_msg_fwup") + "\n" + res("res_msg_fwuping_note"), "res_msg_fwuping", "res_msg_fwup_complate",
                     cb => mctrl.upgrade_miners(cb, new MinerControlCallBack(FwUploadCallBack)));
+        }
+
+        // 模态窗口关闭后释放：点右上角关闭时它只是隐藏
+        private static DialogResult show_dialog(Form f)
+        {
+            using (f)
+                return f.ShowDialog();
         }
 
         // 每台矿机固件上传的结果显示在列表的状态中
@@ -496,7 +503,7 @@ namespace GarleTra
                 comserver.fwDownLoadCancel();
                 return;
             }
-            if (new Form_fwdownload(custconf, shdata, debugfile, comserver).ShowDialog() != DialogResult.OK)
+            if (show_dialog(new Form_fwdownload(custconf, shdata, debugfile, comserver)) != DialogResult.OK)
                 return;
             FolderBrowserDialog fbd = new FolderBrowserDialog();
             if (fbd.ShowDialog() != DialogResult.OK)
@@ -582,8 +589,7 @@ namespace GarleTra
         //-----------------------------------------设置
         private void button_setting_Click(object sender, EventArgs e)
         {
-            Form_setting fs = new Form_setting(custconf, shdata, debugfile);
-            if (fs.ShowDialog() == DialogResult.OK)
+            if (show_dialog(new Form_setting(custconf, shdata, debugfile)) == DialogResult.OK)
             {
                 // 语言在下次启动时生效
                 custconf.language = shdata.language;

@@ -190,7 +190,7 @@ namespace GarleTra
 
         private bool ledblinkminer(string strIP)
         {
-            bool result = true;
+            bool result = false;
 
             Dictionary<string, string> sBody = new Dictionary<string, string>();
 
@@ -403,6 +403,8 @@ namespace GarleTra
                 Console.WriteLine("Error Response of POST fw : " + e.Message + "; " + e.Data);
                 debugfile.exceptionwrite(strIP + " : POST fw : " + e.Message + "; " + e.Data);
             }
+            multiPartFormDataContent.Dispose();
+            httpClient.Dispose();
 
 
             if (result)
@@ -486,6 +488,8 @@ namespace GarleTra
                 Console.WriteLine("Error Response of POST fw : " + e.Message + "; " + e.Data);
                 debugfile.exceptionwrite(strIP + " : POST fw : " + e.Message + "; " + e.Data);
             }
+            multiPartFormDataContent.Dispose();
+            httpClient.Dispose();
 
             if (callback2 != null)
                 callback2(strIP, result);
@@ -550,6 +554,8 @@ namespace GarleTra
                 Console.WriteLine("Error Response of POST fw : " + e.Message + "; " + e.Data);
                 debugfile.exceptionwrite(strIP + " : POST fw : " + e.Message + "; " + e.Data);
             }
+            multiPartFormDataContent.Dispose();
+            httpClient.Dispose();
 
             if (result)
             {
@@ -698,17 +704,18 @@ namespace GarleTra
 
             try
             {
-                HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
+                using (HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse())
+                using (Stream webStream = webResponse.GetResponseStream())
+                using (Stream writer = File.OpenWrite(file_name))
+                {
+                    webStream.CopyTo(writer);
+                    result = true;
 
-                Stream webStream = webResponse.GetResponseStream();
-                Stream writer = File.OpenWrite(file_name);
-                webStream.CopyTo(writer);
-                result = true;
-
-                //释放资源
-                writer.Close();
-                webStream.Close();
-                webResponse.Close();
+                    //释放资源
+                    writer.Close();
+                    webStream.Close();
+                    webResponse.Close();
+                }
 
             }
             catch (Exception e)
@@ -742,7 +749,19 @@ namespace GarleTra
             byte[] jsonbuf = Encoding.UTF8.GetBytes(json);
             PoolInfo poInfo = new PoolInfo();
             var ser = new System.Runtime.Serialization.Json.DataContractJsonSerializer(poInfo.GetType());
-            poInfo = ser.ReadObject(new MemoryStream(jsonbuf)) as PoolInfo;
+            try
+            {
+                poInfo = ser.ReadObject(new MemoryStream(jsonbuf)) as PoolInfo;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Parse get_miner_conf error! " + e.Message);
+                return result;
+            }
+            if (poInfo == null)
+                return result;
+            if (poInfo.pools == null)
+                poInfo.pools = new Pool[0];
 
             Dictionary<string, string> sBody = new Dictionary<string, string>();
 

@@ -87,6 +87,7 @@ namespace GarleTra
             }
             lD.Clear();
             lD = null;
+            forcestop = false;  // 此扫描不响应停止，清除期间的停止请求
 
 
         }
@@ -188,6 +189,7 @@ namespace GarleTra
                 }
                 lD.Clear();
                 lD = null;
+                forcestop = false;  // 全部IP已分配后的停止请求不留给下一次扫描
             }
         }
 
@@ -269,6 +271,7 @@ namespace GarleTra
             }
             else
             {
+                s.Close();
                 //如果无法连接cgminer-api，则通过查询exitstatus，判断处于什么状态。
                 string errstr = GET("http://" + mIP + "/cgi-bin/exitstatus.cgi", null);
                 if (errstr != null)
@@ -393,7 +396,7 @@ namespace GarleTra
 
                 if(sbapD!=null)
                 {
-                    if(sbapD.STATS!=null)
+                    if(sbapD.STATS!=null && sbapD.STATS.Length > 0)
                     {
 
                         if(sbapD.STATS[0].Type!=null)
@@ -879,6 +882,8 @@ namespace GarleTra
             {
                 HttpWebResponse response = (HttpWebResponse)exp.Response;
                 Console.WriteLine("ex : " + exp.Message + ";" + exp.Response + ";" + exp.Status);
+                if (response != null)
+                    response.Close();
             }
 
             return html;
@@ -1034,6 +1039,8 @@ namespace GarleTra
             nbtStatProcess.Start();//启动进程
                                    // 读取重定向输出(注意:必须在调用了Start()方法后读取输出)
             string str = nbtStatProcess.StandardOutput.ReadToEnd();
+            nbtStatProcess.WaitForExit();
+            nbtStatProcess.Close();
             // 正则表达式
             string matchPartrn = @"(?<ip>([0-9]{1,3}\.?){4})\s*(?<mac>([a-f0-9]{2}-?){6})";
             foreach (Match match in Regex.Matches(str, matchPartrn, RegexOptions.IgnoreCase))

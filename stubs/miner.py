@@ -6,7 +6,7 @@
 # Its state is written to <dir>/state.json after every change; an uploaded firmware file is
 # kept as received in <dir>/firmware.
 #   python3 stubs/miner.py --ip 127.0.0.2 --type Simba [--user root --password root] [--dir DIR]
-#                          [--compile-time "Jun  9 2020 10:11:12"]
+#                          [--compile-time "Jun  9 2020 10:11:12"] [--chains N (hash boards found)]
 import argparse, base64, hashlib, io, json, os, re, signal, socket, socketserver, tarfile
 import threading, time, urllib.parse
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
@@ -29,6 +29,7 @@ class Miner:
     def __init__(self, args):
         self.ip, self.type, self.user, self.password = args.ip, args.type, args.user, args.password
         self.compiletime = args.compile_time
+        self.chains = CHAINS[self.type] if args.chains is None else args.chains
         self.dir = args.dir or "miner-" + args.ip
         os.makedirs(self.dir, exist_ok=True)
         self.mac = args.mac or "02:00:" + ":".join("%02x" % int(b) for b in args.ip.split("."))
@@ -106,7 +107,7 @@ class Miner:
         return [{"STATUS": "S", "When": int(time.time()), "Code": 70, "Msg": msg, "Description": "cgminer 4.11.1-" + self.type.lower()}]
 
     def api(self, cmd):
-        n, ghs, up = CHAINS[self.type], GHS[self.type], int(time.time() - self.started)
+        n, ghs, up = self.chains, GHS[self.type], int(time.time() - self.started)
         if cmd == "stats":
             return {"STATUS": self.status("CGMiner stats"), "id": 1, "STATS": [
                 {"BMMiner": "4.11.1", "Miner": "1.0", "CompileTime": self.compiletime, "Type": self.type.upper(),
@@ -344,6 +345,7 @@ if __name__ == "__main__":
     p.add_argument("--password", default="root")
     p.add_argument("--mac")
     p.add_argument("--dir")
+    p.add_argument("--chains", type=int, help="hash boards found (default: the type's)")
     p.add_argument("--compile-time", default="Dec  1 2026 10:20:30", help="as the C compiler writes __DATE__ [__TIME__]")
     miner = Miner(p.parse_args())
     signal.signal(signal.SIGUSR1, miner.ip_report)

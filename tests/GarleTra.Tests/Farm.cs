@@ -23,6 +23,7 @@ namespace GarleTra.Tests
         private readonly string olddir = Environment.CurrentDirectory;
         private readonly SynchronizationContext oldcontext = SynchronizationContext.Current;
         private readonly List<Process> miners = new List<Process>();
+        private readonly List<TcpListener> listeners = new List<TcpListener>();
 
         public Farm(params string[] settings)
         {
@@ -54,6 +55,32 @@ namespace GarleTra.Tests
             miners.Add(p);
             WaitFor(() => Listening(ip, 80), 10000);
             return p;
+        }
+
+        // a device at ip:port that answers every connection with the same bytes, once it has read the request
+        // and waited delay ms
+        public void Answer(string ip, int port, string reply, int delay = 0)
+        {
+            var listener = new TcpListener(System.Net.IPAddress.Parse(ip), port);
+            listener.Start();
+            listeners.Add(listener);
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient c = listener.AcceptTcpClient())
+                        {
+                            c.GetStream().Read(new byte[65536], 0, 65536);
+                            Thread.Sleep(delay);
+                            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(reply);
+                            c.GetStream().Write(bytes, 0, bytes.Length);
+                        }
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
         }
 
         public string MinerDir(string ip)
@@ -155,6 +182,8 @@ namespace GarleTra.Tests
                 f.Close();
                 f.Dispose();
             }
+            foreach (TcpListener l in listeners)
+                l.Stop();
             foreach (Process p in miners.Where(p => !p.HasExited))
             {
                 p.Kill();

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -214,6 +215,33 @@ namespace GarleTra.Tests
                 main = Start();
                 Assert.Equal("stratum+tcp://mine.test:3333", Farm.Find<TextBox>(main, "textBox_pool1").Text);
                 Assert.True(Farm.Find<CheckBox>(main, "checkBox_pool1").Checked);
+            }
+        }
+
+        [Fact]
+        public void Closing_the_led_window_while_it_blinks_turns_the_leds_off()
+        {
+            using (var farm = new Farm("IPRange", "true#127.0.18.2~2;"))
+            {
+                farm.StartMiner("127.0.18.2", "Simba");
+                Form_main main = Start();
+                Scan(main);
+                Miners(main).Items["127.0.18.2"].Selected = true;
+                Farm.Click(main, "button_led");
+                Form led = Application.OpenForms.OfType<Form_led>().Single();
+                Farm.Click(led, "button_start");
+                Farm.WaitFor(() => Farm.Find<Button>(led, "button_start").Enabled);
+                Assert.Contains("\"cmd\": \"Start\"", File.ReadAllText(Path.Combine(farm.MinerDir("127.0.18.2"), "state.json")));
+                Exception thrown = null;
+                UnhandledExceptionEventHandler caught = (s, e) => thrown = (Exception)e.ExceptionObject;
+                AppDomain.CurrentDomain.UnhandledException += caught;
+
+                led.Close();
+                Farm.WaitFor(() => led.IsDisposed && File.ReadAllText(Path.Combine(farm.MinerDir("127.0.18.2"), "state.json")).Contains("\"cmd\": \"Stop\""));
+                DateTime settled = DateTime.Now.AddSeconds(1);
+                Farm.WaitFor(() => DateTime.Now > settled);
+                AppDomain.CurrentDomain.UnhandledException -= caught;
+                Assert.Null(thrown);
             }
         }
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -77,6 +78,18 @@ namespace GarleTra.Tests
                 Assert.Equal("worker3", At(state, "conf", "pools", 2, "user"));
                 Assert.Equal(false, At(state, "conf", "debug"));
                 Assert.Equal("3", At(state, "conf", "BCdebug_lvl"));
+            }
+        }
+
+        [Fact]
+        public void Config_of_a_miner_whose_conf_cannot_be_read_fails_and_the_job_ends()
+        {
+            using (farm)
+            {
+                farm.Answer("127.0.10.4", 80, "HTTP/1.0 200 OK\r\nContent-Type: application/json\r\n\r\n{\"pools\": [{\"url\": ");
+                sd.ipSelectedMiners = new List<string> { "127.0.10.4" };
+                Assert.True(Task.Run(() => mc.config_miners(Done)).Wait(30000));
+                Assert.False(done["127.0.10.4"]);
             }
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace GarleTra.Tests
@@ -15,16 +16,17 @@ namespace GarleTra.Tests
                 farm.StartMiner("127.0.3.2", "Simba");
                 farm.StartMiner("127.0.3.3", "B2T");
                 farm.StartMiner("127.0.3.4", "Pumbaa", "--compile-time", "\"Jun  9 2020\"");
+                farm.StartMiner("127.0.3.5", "B2T", "--chains", "0");
                 var df = new LogFile();
                 var md = new MinerDetector(Farm.Conf(df), new ShareData(1), df);
                 var ipr = new IPRange(df);
                 ipr.Add("127.0.3.2~6");
                 var found = new ConcurrentDictionary<string, MinerProperty>();
 
-                md.MinerScan(ipr.ranges, m => found[m.IP] = m);
+                Assert.True(Task.Run(() => md.MinerScan(ipr.ranges, m => found[m.IP] = m)).Wait(60000));
 
                 Assert.Equal(5, found.Count);
-                Assert.Equal(new[] { "127.0.3.2", "127.0.3.3", "127.0.3.4" }, found.Values.Where(m => m.detected).Select(m => m.IP).OrderBy(ip => ip));
+                Assert.Equal(new[] { "127.0.3.2", "127.0.3.3", "127.0.3.4", "127.0.3.5" }, found.Values.Where(m => m.detected).Select(m => m.IP).OrderBy(ip => ip));
                 MinerProperty simba = found["127.0.3.2"];
                 Assert.Equal("SIMBA", simba.type);
                 Assert.Equal("14.14 T", simba.rthashrate);
@@ -36,6 +38,7 @@ namespace GarleTra.Tests
                 Assert.Equal("cgminer4.11.1-simba", simba.swversion);
                 Assert.Equal("worker1", simba.account1);
                 Assert.Equal("B2T", found["127.0.3.3"].type);
+                Assert.Equal("B2T", found["127.0.3.5"].type);
                 MinerProperty pumbaa = found["127.0.3.4"];
                 Assert.Equal("B2S", pumbaa.type);
                 Assert.Equal("20200609 00:00:00", pumbaa.fwversion);

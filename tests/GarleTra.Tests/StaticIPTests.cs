@@ -52,6 +52,25 @@ namespace GarleTra.Tests
         }
 
         [Fact]
+        public void Two_reports_close_together_move_the_miners_one_after_the_other()
+        {
+            using (var farm = new Farm("ChgIP_Next", "127.0.18.50", "ChgIP_Auto", "True"))
+            {
+                Process first = farm.StartMiner("127.0.18.2", "Simba");
+                Process second = farm.StartMiner("127.0.18.3", "B2T");
+                Form chg = OpenChangeIP();
+                IpReport(first);
+                IpReport(second);
+                Farm.WaitFor(() => Farm.Find<TextBox>(chg, "textBox_nextIP").Text == "127.0.18.52");
+
+                var rows = Farm.Find<ListView>(chg, "listView_IPchanged").Items.Cast<ListViewItem>();
+                Assert.Equal(new[] { Farm.Ch("res_s_complate"), Farm.Ch("res_s_complate") }, rows.Select(r => r.SubItems[2].Text));
+                Farm.WaitFor(() => Farm.Listening("127.0.18.50", 80) && Farm.Listening("127.0.18.51", 80), 5000);
+                Assert.Equal(new[] { "127.0.18.50", "127.0.18.51" }, new[] { "127.0.18.2", "127.0.18.3" }.Select(ip => (string)farm.State(ip)["ip"]).OrderBy(ip => ip));
+            }
+        }
+
+        [Fact]
         public void With_auto_on_a_taken_address_is_passed_over_and_closing_keeps_the_fields()
         {
             using (var farm = new Farm("ChgIP_Next", "127.0.17.50", "ChgIP_Auto", "True"))

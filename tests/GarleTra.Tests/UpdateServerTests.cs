@@ -91,6 +91,26 @@ namespace GarleTra.Tests
         }
 
         [Fact]
+        public void Closing_the_download_window_before_the_server_answers_is_harmless()
+        {
+            using (var farm = new Farm("UpdateServer", "http://127.0.18.9/pub/"))
+            {
+                farm.Answer("127.0.18.9", 80, "HTTP/1.0 200 OK\r\n\r\n<a href=\"Simba_rom/\">Simba_rom/</a>", 1000);
+                Form_main main = Program.CreateMainWindow();
+                main.Show();
+                Exception thrown = null;
+                UnhandledExceptionEventHandler caught = (s, e) => thrown = (Exception)e.ExceptionObject;
+                AppDomain.CurrentDomain.UnhandledException += caught;
+                Farm.OnDialog(fd => fd.Close());
+                Farm.Click(main, "button_download");
+                DateTime answered = DateTime.Now.AddSeconds(3);
+                Farm.WaitFor(() => DateTime.Now > answered);
+                AppDomain.CurrentDomain.UnhandledException -= caught;
+                Assert.Null(thrown);
+            }
+        }
+
+        [Fact]
         public void Pressing_download_again_while_it_runs_cancels_it()
         {
             using (var farm = new Farm())
