@@ -69,8 +69,6 @@ namespace GarleTra
                     catch (ArgumentNullException) { custconf.column_checked = custconf.noInit; }
                     checkedListBox_column.Items.Add(miclb.Value, cck);
                 }
-                if (custconf.column_checked == custconf.noInit)
-                { this.col_ck = custconf.noInit; }
             }
             checkedListBox_column.SetItemChecked(0, true);
 
