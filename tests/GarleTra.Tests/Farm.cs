@@ -123,6 +123,20 @@ namespace GarleTra.Tests
             }
         }
 
+        // what a thread left unhandled (which ends the program) while act ran and for ms after it,
+        // the forms' messages kept going
+        public static Exception Unhandled(Action act, int ms)
+        {
+            Exception thrown = null;
+            UnhandledExceptionEventHandler caught = (s, e) => thrown = (Exception)e.ExceptionObject;
+            AppDomain.CurrentDomain.UnhandledException += caught;
+            act();
+            DateTime settled = DateTime.Now.AddMilliseconds(ms);
+            WaitFor(() => DateTime.Now > settled);
+            AppDomain.CurrentDomain.UnhandledException -= caught;
+            return thrown;
+        }
+
         // CustConf as Program.CreateMainWindow makes it: its first read on this thread, since Mono's
         // System.Configuration throws when two threads make the first read of garletra.config at once
         public static CustConf Conf(LogFile df)

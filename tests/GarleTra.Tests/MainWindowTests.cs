@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -232,16 +231,12 @@ namespace GarleTra.Tests
                 Farm.Click(led, "button_start");
                 Farm.WaitFor(() => Farm.Find<Button>(led, "button_start").Enabled);
                 Assert.Contains("\"cmd\": \"Start\"", File.ReadAllText(Path.Combine(farm.MinerDir("127.0.18.2"), "state.json")));
-                Exception thrown = null;
-                UnhandledExceptionEventHandler caught = (s, e) => thrown = (Exception)e.ExceptionObject;
-                AppDomain.CurrentDomain.UnhandledException += caught;
 
-                led.Close();
-                Farm.WaitFor(() => led.IsDisposed && File.ReadAllText(Path.Combine(farm.MinerDir("127.0.18.2"), "state.json")).Contains("\"cmd\": \"Stop\""));
-                DateTime settled = DateTime.Now.AddSeconds(1);
-                Farm.WaitFor(() => DateTime.Now > settled);
-                AppDomain.CurrentDomain.UnhandledException -= caught;
-                Assert.Null(thrown);
+                Assert.Null(Farm.Unhandled(() =>
+                {
+                    led.Close();
+                    Farm.WaitFor(() => led.IsDisposed && File.ReadAllText(Path.Combine(farm.MinerDir("127.0.18.2"), "state.json")).Contains("\"cmd\": \"Stop\""));
+                }, 1000));
             }
         }
 

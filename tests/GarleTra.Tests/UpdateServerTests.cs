@@ -98,15 +98,9 @@ namespace GarleTra.Tests
                 farm.Answer("127.0.18.9", 80, "HTTP/1.0 200 OK\r\n\r\n<a href=\"Simba_rom/\">Simba_rom/</a>", 1000);
                 Form_main main = Program.CreateMainWindow();
                 main.Show();
-                Exception thrown = null;
-                UnhandledExceptionEventHandler caught = (s, e) => thrown = (Exception)e.ExceptionObject;
-                AppDomain.CurrentDomain.UnhandledException += caught;
                 Farm.OnDialog(fd => fd.Close());
-                Farm.Click(main, "button_download");
-                DateTime answered = DateTime.Now.AddSeconds(3);
-                Farm.WaitFor(() => DateTime.Now > answered);
-                AppDomain.CurrentDomain.UnhandledException -= caught;
-                Assert.Null(thrown);
+                // the server answers a second after the window is gone
+                Assert.Null(Farm.Unhandled(() => Farm.Click(main, "button_download"), 3000));
             }
         }
 
