@@ -438,7 +438,7 @@ namespace GarleTra
                                         cpltime = cpltime.Insert(3, "0");
                                     }
 
-                                    dt = DateTime.ParseExact(cpltime, "MMMddyyyyHH:mm:ss", new System.Globalization.CultureInfo("en-US"));
+                                    dt = DateTime.ParseExact(cpltime, fmt2, new System.Globalization.CultureInfo("en-US"));
                                 }
                                 else
                                 {
@@ -448,7 +448,7 @@ namespace GarleTra
                                         cpltime = cpltime.Insert(3, "0");
                                     }
 
-                                    dt = DateTime.ParseExact(cpltime, "MMMddyyyy", new System.Globalization.CultureInfo("en-US"));
+                                    dt = DateTime.ParseExact(cpltime, fmt1, new System.Globalization.CultureInfo("en-US"));
                                 }
 
                                 mData.fwversion = dt.ToString("yyyyMMdd HH:mm:ss");
@@ -818,7 +818,6 @@ namespace GarleTra
 
         private static CredentialCache GetCredentialCache(string uri, string username, string password)
         {
-            string credential = string.Format("{0}:{1}", username, password);
             CredentialCache cche = new CredentialCache();
             cche.Add(new Uri(uri), "Digest", new NetworkCredential(username, password));
             return cche;
@@ -1028,19 +1027,19 @@ namespace GarleTra
         {
             mipList = new List<MacIpPair>();
 
-            Process nbtStatProcess = new Process();
+            Process arpProcess = new Process();
             // StartInfo包含了启动进程时的一些信息，如文件名、参数
-            nbtStatProcess.StartInfo.FileName = "arp";
-            nbtStatProcess.StartInfo.Arguments = "-a ";
+            arpProcess.StartInfo.FileName = "arp";
+            arpProcess.StartInfo.Arguments = "-a ";
 
-            nbtStatProcess.StartInfo.UseShellExecute = false;//是否使用操作系统shell启动进程
-            nbtStatProcess.StartInfo.RedirectStandardOutput = true;//是否重定向程序输出
-            nbtStatProcess.StartInfo.CreateNoWindow = true;//不创建新窗口
-            nbtStatProcess.Start();//启动进程
+            arpProcess.StartInfo.UseShellExecute = false;//是否使用操作系统shell启动进程
+            arpProcess.StartInfo.RedirectStandardOutput = true;//是否重定向程序输出
+            arpProcess.StartInfo.CreateNoWindow = true;//不创建新窗口
+            arpProcess.Start();//启动进程
                                    // 读取重定向输出(注意:必须在调用了Start()方法后读取输出)
-            string str = nbtStatProcess.StandardOutput.ReadToEnd();
-            nbtStatProcess.WaitForExit();
-            nbtStatProcess.Close();
+            string str = arpProcess.StandardOutput.ReadToEnd();
+            arpProcess.WaitForExit();
+            arpProcess.Close();
             // 正则表达式
             string matchPartrn = @"(?<ip>([0-9]{1,3}\.?){4})\s*(?<mac>([a-f0-9]{2}-?){6})";
             foreach (Match match in Regex.Matches(str, matchPartrn, RegexOptions.IgnoreCase))
