@@ -20,7 +20,7 @@ namespace GarleTra
         CustConf custconf;
         ShareData shdata;
         MinerControlCallBack callback;
-        MinerControlCallBack callback2;
+        MinerControlCallBack fwuploadcallback;
         string logpath;
         LogFile debugfile;
 
@@ -155,13 +155,13 @@ namespace GarleTra
             cmd_handler(getlogminer);
         }
 
-        public void upgrade_miners(MinerControlCallBack cb, MinerControlCallBack cb2)
+        public void upgrade_miners(MinerControlCallBack cb, MinerControlCallBack uploadcb)
         {
             callback = cb;
-            callback2 = cb2;
+            fwuploadcallback = uploadcb;
             cmd_handler(upgrademiner, 5);
             callback = null;
-            callback2 = null;
+            fwuploadcallback = null;
             cmd_handler(rebootafterupgrade);
         }
         public void stop_miners(MinerControlCallBack cb)
@@ -425,8 +425,8 @@ namespace GarleTra
 
             }
 
-            if (callback2 != null)
-                callback2(strIP, result);
+            if (fwuploadcallback != null)
+                fwuploadcallback(strIP, result);
 
 
             return result;
@@ -491,8 +491,8 @@ namespace GarleTra
             multiPartFormDataContent.Dispose();
             httpClient.Dispose();
 
-            if (callback2 != null)
-                callback2(strIP, result);
+            if (fwuploadcallback != null)
+                fwuploadcallback(strIP, result);
 
             return result;
 
@@ -574,8 +574,8 @@ namespace GarleTra
 
             }
 
-            if (callback2 != null)
-                callback2(strIP, result);
+            if (fwuploadcallback != null)
+                fwuploadcallback(strIP, result);
 
 
             return result;
@@ -676,7 +676,7 @@ namespace GarleTra
            Thread.Sleep(500);
 
 
-            string LogFile= "http://" + strIP + "/antminer_trace_log.tar";
+            string logurl = "http://" + strIP + "/antminer_trace_log.tar";
             string file_name = logpath + fnPrefix + strIP.Replace('.', '_') + "-" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".tar";
 
             string User = custconf.webuser;
@@ -684,13 +684,13 @@ namespace GarleTra
 
             var credentialCache = new CredentialCache();
             credentialCache.Add(
-                new Uri(LogFile),
+                new Uri(logurl),
                 "Digest",
                 new NetworkCredential(User, Pass)
             );
 
 
-            var webRequest = (HttpWebRequest)WebRequest.Create(LogFile);
+            var webRequest = (HttpWebRequest)WebRequest.Create(logurl);
             webRequest.Method = "GET";
             webRequest.UserAgent = "RalveMex";
             webRequest.KeepAlive = false;
