@@ -72,10 +72,10 @@ namespace GarleTra
         private bool app_check(string strinput)
         {
             bool getserver = false;
-            string getUrl = MinerDetector.GET(remoteUri + apppath);
-            if (getUrl != null)
+            string html = MinerDetector.GET(remoteUri + apppath);
+            if (html != null)
             {
-                List<LinkItem> urls = FindItem(getUrl);
+                List<LinkItem> urls = FindItem(html);
                 Version maxversion = new Version("0.0.0");
                 serverAppitem = new LinkItem();
                 foreach (LinkItem url in urls)
@@ -103,28 +103,28 @@ namespace GarleTra
             return getserver;
         }
 
-        public List<LinkItem> FindItem(string file)
+        public List<LinkItem> FindItem(string html)
         {
             List<LinkItem> urls = new List<LinkItem>();
 
             try
             {
-                System.Text.RegularExpressions.MatchCollection matches = System.Text.RegularExpressions.Regex.Matches(file, "(<a.*?>.*?</a>)", System.Text.RegularExpressions.RegexOptions.Singleline);
+                System.Text.RegularExpressions.MatchCollection matches = System.Text.RegularExpressions.Regex.Matches(html, "(<a.*?>.*?</a>)", System.Text.RegularExpressions.RegexOptions.Singleline);
 
                 foreach (System.Text.RegularExpressions.Match match in matches)
                 {
-                    string href = match.Groups[1].Value;
+                    string anchor = match.Groups[1].Value;
                     LinkItem item = new LinkItem();
 
                     // get href
-                    System.Text.RegularExpressions.Match tempmatch = System.Text.RegularExpressions.Regex.Match(href, "href=\\\"(.*?)\\\"", System.Text.RegularExpressions.RegexOptions.Singleline);
+                    System.Text.RegularExpressions.Match tempmatch = System.Text.RegularExpressions.Regex.Match(anchor, "href=\\\"(.*?)\\\"", System.Text.RegularExpressions.RegexOptions.Singleline);
                     if (tempmatch.Success)
                     {
                         item.Href = tempmatch.Groups[1].Value;
                     }
 
                     // get text
-                    string text = System.Text.RegularExpressions.Regex.Replace(href, @"\s*<.*?>\s*", "", System.Text.RegularExpressions.RegexOptions.Singleline);
+                    string text = System.Text.RegularExpressions.Regex.Replace(anchor, @"\s*<.*?>\s*", "", System.Text.RegularExpressions.RegexOptions.Singleline);
                     item.Text = text;
 
                     urls.Add(item);
@@ -146,7 +146,7 @@ namespace GarleTra
 
         private bool app_download(string strinput)
         {
-            bool getfw = false;
+            bool getapp = false;
             string getUrl = remoteUri + apppath;
             string currentdir = System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar;
             string filename = strinput;
@@ -155,24 +155,24 @@ namespace GarleTra
             try
             {
                 client.DownloadFile(getUrl + filename, currentdir + filename);
-                getfw = true;
+                getapp = true;
             }
             catch (Exception ex)
             {
                 debugfile.exceptionwrite("App Download Error : " + ex.Message);
             }
             client.Dispose();
-            if (getfw)
+            if (getapp)
             {
-                appdownloadcallback(getfw, filename + shdata.res_language.GetString("res_msg_dwload_to") + currentdir);
+                appdownloadcallback(getapp, filename + shdata.res_language.GetString("res_msg_dwload_to") + currentdir);
                 debugfile.writeline("App Download Done!");
             }
             else
             {
-                appdownloadcallback(getfw, shdata.res_language.GetString("res_msg_dwload_fail"));
+                appdownloadcallback(getapp, shdata.res_language.GetString("res_msg_dwload_fail"));
             }
 
-            return getfw;
+            return getapp;
         }
 
         public void getFWinfo(ComServerCallBack cb)
@@ -189,22 +189,22 @@ namespace GarleTra
         private bool fw_getinfo(string strinput)
         {
             bool getserver = false;
-            System.Collections.Generic.List<Hw_Fw> hw_fw = new System.Collections.Generic.List<Hw_Fw>();
-            string getUrl = MinerDetector.GET(remoteUri);
-            if (getUrl != null)
+            List<Hw_Fw> hw_fw = new List<Hw_Fw>();
+            string html = MinerDetector.GET(remoteUri);
+            if (html != null)
             {
                 getserver = true;
-                List<LinkItem> urls = FindItem(getUrl);
+                List<LinkItem> urls = FindItem(html);
 
                 foreach (LinkItem url in urls)
                 {
                     if (url.Href.Contains("_rom"))
                     {
                         string minertype = url.Href.Replace("_rom", shdata.res_language.GetString("res_s_fw"));
-                        getUrl = MinerDetector.GET(remoteUri + url.Href);
-                        if (getUrl != null)
+                        html = MinerDetector.GET(remoteUri + url.Href);
+                        if (html != null)
                         {
-                            List<LinkItem> fwurls = FindItem(getUrl);
+                            List<LinkItem> fwurls = FindItem(html);
 
                             if (fwurls.Count > 1)
                             {
@@ -229,10 +229,10 @@ namespace GarleTra
                     else if (url.Href.Contains("_sdrecovery"))
                     {
                         string minertype = url.Href.Replace("_sdrecovery", shdata.res_language.GetString("res_s_sdr"));
-                        getUrl = MinerDetector.GET(remoteUri + url.Href);
-                        if (getUrl != null)
+                        html = MinerDetector.GET(remoteUri + url.Href);
+                        if (html != null)
                         {
-                            List<LinkItem> fwurls = FindItem(getUrl);
+                            List<LinkItem> fwurls = FindItem(html);
 
                             if (fwurls.Count > 1)
                             {
