@@ -377,10 +377,9 @@ namespace GarleTra
 
         private void pingIP(string newIP)
         {
-            string destSt = newIP;
             Ping ping = new Ping();
             int timeout = 15000;
-            PingReply pr = ping.Send(destSt, timeout);
+            PingReply pr = ping.Send(newIP, timeout);
             ping.Dispose();
             if (pr.Status == IPStatus.Success)
             {
@@ -419,26 +418,22 @@ namespace GarleTra
         }
         private void isIPavailable(string strip, ChIPckipCallBack callback)
         {
-            bool isexist = true;
+            bool available = true;
             byte[] macAddr = new byte[6];
             int macAddrLen = macAddr.Length;
             // Send the arp   
             IPAddress foundip;
             IPAddress.TryParse(strip, out foundip);
-            int myIpInInt = MinerDetector.IpToInt(foundip);
-            int result = SendArp(myIpInInt, 0, macAddr, ref macAddrLen);
-
-            PhysicalAddress Pa = new PhysicalAddress(macAddr);
-            string mac = Pa.ToString();                     //mac 地址str
-            string final_mac = Regex.Replace(mac, "(..)(..)(..)(..)(..)(..)", "$1:$2:$3:$4:$5:$6");
+            int destIpInInt = MinerDetector.IpToInt(foundip);
+            int result = SendArp(destIpInInt, 0, macAddr, ref macAddrLen);
 
             if (result == 0)              //已存在设备
             {
-                isexist = false;
+                available = false;
             }
 
             if (callback != null)
-                callback(strip, isexist);
+                callback(strip, available);
         }
 
 
