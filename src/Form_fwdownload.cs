@@ -18,7 +18,7 @@ namespace GarleTra
 		private CustConf custconf;
 		private ShareData shdata;
 		private LogFile debugfile;
-		private ComServer UpdateSever;
+		private ComServer UpdateServer;
 
 		private System.Windows.Forms.Label label_fd_message;
 		private System.Windows.Forms.Label label_type;
@@ -37,12 +37,12 @@ namespace GarleTra
 			custconf = cf;
 			shdata = sd;
 			debugfile = df;
-			UpdateSever = us;
+			UpdateServer = us;
 			
 			shdata.hwfwList = null;
 
 			shdata.change_language(this, custconf.language);
-			UpdateSever.getFWinfo(new ComServerCallBack(fwinfocallback));
+			UpdateServer.getFWinfo(new ComServerCallBack(fwinfocallback));
 		}
 
 		// 接收固件列表
@@ -82,7 +82,7 @@ namespace GarleTra
 		//-----------------------------------------事件
 		private void button_cancel_Click(object sender, EventArgs e)
 		{
-			UpdateSever.getFWinfo_stop();
+			UpdateServer.getFWinfo_stop();
 			this.DialogResult = DialogResult.Cancel;
 			this.Dispose();
 		}
@@ -109,7 +109,7 @@ namespace GarleTra
 		// 关闭窗口后不再接收固件列表
 		private void Form_fwdownload_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			UpdateSever.getFWinfo_stop();
+			UpdateServer.getFWinfo_stop();
 		}
 
 		private void comboBox_miner_SelectedIndexChanged(object sender, EventArgs e)

@@ -59,8 +59,7 @@ namespace GarleTra
             ofd.Filter = "(*.tar.gz;*.tgz;*.bin)|*.tar.gz;*.tgz;*.bin|(*.*)|*.*";
             if (ofd.ShowDialog() == DialogResult.OK)
             {
-                String strFileName = ofd.FileName;
-                textBox_fwpath.Text = strFileName;
+                textBox_fwpath.Text = ofd.FileName;
             }
         }
 

@@ -93,11 +93,9 @@ namespace GarleTra
         {
             try
             {
-                Int32 n = Int32.Parse(textBox_autoscantime.Text);
-                custconf.autoscantime = n;
+                custconf.autoscantime = Int32.Parse(textBox_autoscantime.Text);
 
-                n = Int32.Parse(textBox_scantimeout.Text);
-                custconf.scantimeout = n;
+                custconf.scantimeout = Int32.Parse(textBox_scantimeout.Text);
 
                 custconf.column_checked = this.col_ck;
 
@@ -139,9 +137,9 @@ namespace GarleTra
             for (int i = 1; i < checkedListBox_column.Items.Count; i++)
             {
                 if (i != e.Index)
-                { chk += (checkedListBox_column.GetItemChecked(i)).ToString() + ";"; }
+                { chk += checkedListBox_column.GetItemChecked(i).ToString() + ";"; }
                 else
-                { Boolean isChecked = (e.NewValue == CheckState.Checked); chk += (isChecked.ToString()) + ";"; }
+                { chk += (e.NewValue == CheckState.Checked).ToString() + ";"; }
             }
             this.col_ck = chk;
         }
