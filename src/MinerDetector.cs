@@ -235,7 +235,7 @@ namespace GarleTra
                     catch (Exception e)
                     {
                         Console.WriteLine("Receive from cgminer-api " + mIP + "," + strCmd + " Error : " + e.Message);
-                        debugfile.exceptionwrite(mIP + "," + strCmd + " : " + e.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "GetDataFromCgminerAPI", 356);
+                        debugfile.exceptionwrite(mIP + "," + strCmd + " : " + e.Message);
                         rcvlen = 0;
                     }
                     if (rcvlen == 0) break;
@@ -259,7 +259,7 @@ namespace GarleTra
                     catch(Exception e)
                     {
                         Console.WriteLine(mIP + " : Parse cgminer-api error = " + e.Message);
-                        debugfile.exceptionwrite(mIP + "," + strCmd + " , Parse error = " + e.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "GetDataFromCgminerAPI", 381);
+                        debugfile.exceptionwrite(mIP + "," + strCmd + " , Parse error = " + e.Message);
                     }
 
                 }
@@ -375,7 +375,7 @@ namespace GarleTra
             catch (Exception e)
             {
                 Console.WriteLine("Parse web system info error! " + e.Message);
-                debugfile.exceptionwrite(mIP + ", A : " + e.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "GetDataFromMiner", 471);
+                debugfile.exceptionwrite(mIP + ", A : " + e.Message);
             }
 
             if(mData.type == "Pumbaa" || mData.type== "PUMBAA")
@@ -456,7 +456,7 @@ namespace GarleTra
                             catch(Exception e)
                             {
                                 Console.WriteLine("Parse the compiledate from cgminer api fail! " + cpltime);
-                                debugfile.exceptionwrite(mIP + ", C : compiletime = " + cpltime + ";" + e.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "GetDataFromMiner", 536);
+                                debugfile.exceptionwrite(mIP + ", C : compiletime = " + cpltime + ";" + e.Message);
                             }
                             
                         }
@@ -472,7 +472,7 @@ namespace GarleTra
                         catch(Exception e)
                         {
                             Console.WriteLine("Caculate run time error : " + e.Message);
-                            debugfile.exceptionwrite(mIP + ", E : " + e.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "GetDataFromMiner", 549);
+                            debugfile.exceptionwrite(mIP + ", E : " + e.Message);
                         }
 
 
@@ -570,7 +570,7 @@ namespace GarleTra
                     catch (Exception e)
                     {
                         Console.WriteLine(mIP + " : cgminer-api summary parse error = " + e.Message);
-                        debugfile.exceptionwrite(mIP + ", F : " + e.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "GetDataFromMiner", 624);
+                        debugfile.exceptionwrite(mIP + ", F : " + e.Message);
                     }
 
                     //最终，获取info，获得温度等信息。
@@ -712,7 +712,7 @@ namespace GarleTra
                     catch(Exception e)
                     {
                         Console.WriteLine("Parse web miner conf error! " + e.Message);
-                        debugfile.exceptionwrite(mIP + ", B : " + e.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "GetDataFromMiner", 743);
+                        debugfile.exceptionwrite(mIP + ", B : " + e.Message);
                         pinfo = null;
                     }
 
@@ -943,7 +943,7 @@ namespace GarleTra
             catch (Exception exp)
             {
                 Console.WriteLine("ex : " + exp.Message + ";");
-                LogFile.excepstaticwrite(url + ", A : " + exp.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "POST", 937);
+                LogFile.excepstaticwrite(url + ", A : " + exp.Message);
                 return result;
             }
 
@@ -959,7 +959,7 @@ namespace GarleTra
             {
                 response = (HttpWebResponse)exp.Response;
                 Console.WriteLine("ex : " + exp.Message + ";" + exp.Response + ";" + exp.Status);
-                LogFile.excepstaticwrite(url + ", B : " + exp.Message, "D:\\work\\Miner\\PC_Tools\\project\\GarleTra\\GarleTra\\GarleTra\\MinerScan.cs", "POST", 951);
+                LogFile.excepstaticwrite(url + ", B : " + exp.Message);
             }
             if (response == null)
             {
