@@ -710,11 +710,6 @@ namespace GarleTra
                 {
                     webStream.CopyTo(writer);
                     result = true;
-
-                    //释放资源
-                    writer.Close();
-                    webStream.Close();
-                    webResponse.Close();
                 }
 
             }
